@@ -2,7 +2,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-namespace MemViewer
+namespace ProgramNadzorujacy
 {
     /// <summary>
     /// Shows each graphic stored in the protected memory under its path.

@@ -1,4 +1,4 @@
-namespace MemViewer
+namespace ProgramNadzorujacy
 {
     partial class oknoHarmonogram
     {

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace MemViewer
+namespace ProgramNadzorujacy
 {
     /// <summary>
     /// Shows the lines of daneini/harmonogram.dat, the sending schedule. The caller creates and

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace MemViewer
+namespace ProgramNadzorujacy
 {
     /// <summary>
     /// Lists the lines of daneini/nieudane.dat, the sends that failed, one entry a line. The

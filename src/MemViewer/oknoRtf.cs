@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace MemViewer
+namespace ProgramNadzorujacy
 {
     /// <summary>
     /// Shows lines of text read-only; the sending history (daneini/historia.dat) uses it. The

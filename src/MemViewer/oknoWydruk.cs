@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace MemViewer
+namespace ProgramNadzorujacy
 {
     /// <summary>
     /// Day number and document numbers for a reprint command. With NrRequired the shown fields

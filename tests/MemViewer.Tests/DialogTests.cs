@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using ExtForms;
+using ProgramNadzorujacy;
 using Xunit;
 
 namespace MemViewer.Tests
