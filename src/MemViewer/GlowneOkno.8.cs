@@ -14,8 +14,6 @@ using MemViewer.Properties;
 using Newtonsoft.Json;
 using ProtFmDatastructures;
 using ProtMem;
-using ProtMem.Certification;
-using ProtMem.settings;
 
 namespace MemViewer
 {

@@ -21,7 +21,6 @@ using FMStructs.Extensions;
 using ProtMem;
 using System.Threading;
 using FMStructs.Operations;
-using ProtMem.Documents;
 
 namespace MemViewer
 {
