@@ -234,7 +234,7 @@ namespace MemViewer
                         ilEl += l.Length + 1;
                     }
 
-                    for (int i = 0; i < ilEl; i++)
+                    for (int i = 0; i < ilEl - 1; i++)
                     {
                         output.Select(i, 1);
                         fonts.Add(output.SelectionFont ?? output.Font);
@@ -261,7 +261,7 @@ namespace MemViewer
                     ilEl += l.Length + 1;
                 }
 
-                for (int i = 0; i < ilEl; i++)
+                for (int i = 0; i < ilEl - 1; i++)
                 {
                     output.Select(i, 1);
                     fonts.Add(output.SelectionFont ?? output.Font);
