@@ -506,7 +506,7 @@ namespace MemViewer
 						{
 							if (bytecodeFile[i] != 221 || bytecodeFile[i + 0xFF] != 170 || bytecodeFile[i + 0x1FF] != 85)
 								break;
-							rekordyDobowe.Add(FMStructs.Deserialize<FMStructs.NFMDailyRecord>(bytecodeFile.SubArray(i, Memory.Daily.recordSize)));
+							rekordyDobowe.Add(FMStructs.FM.Deserialize<FMStructs.NFMDailyRecord>(bytecodeFile.SubArray(i, Memory.Daily.recordSize)));
 						}
 					}
 				}
@@ -537,7 +537,7 @@ namespace MemViewer
 						for (i = 0; (i + Memory.Event.recordSize) <= bytecodeFile.Length; i += Memory.Event.recordSize)
 						{
 							if (bytecodeFile[i] != 0 && bytecodeFile[i] < 30)
-								rekordyEventow.Add(FMStructs.Deserialize<FMStructs.Events.NFMEventRecord>(bytecodeFile.SubArray(i, Memory.Event.recordSize)));
+								rekordyEventow.Add(FMStructs.FM.Deserialize<FMStructs.Events.NFMEventRecord>(bytecodeFile.SubArray(i, Memory.Event.recordSize)));
 							else
 							{
 								bool pustyRekord = true;
@@ -582,7 +582,7 @@ namespace MemViewer
 						for (i = 0; (i + Memory.Extension.recordSize) <= bytecodeFile.Length; i += Memory.Extension.recordSize)
 						{
 							if (bytecodeFile[i] != 0 && bytecodeFile[i] < 6)
-								rekordyExtension.Add(FMStructs.Deserialize<FMStructs.Extensions.NFMExtension>(bytecodeFile.SubArray(i, Memory.Extension.recordSize)));
+								rekordyExtension.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMExtension>(bytecodeFile.SubArray(i, Memory.Extension.recordSize)));
 							else
 							{
 								bool pustyRekord = true;
@@ -617,7 +617,7 @@ namespace MemViewer
 				if (rekordyExtension.Exists((e) => { return (e.iType == 2); }))
 				{
 					var naglowekData = rekordyExtension.FindLast((e) => { return (e.iType == 2); });
-					var headerName = FMStructs.Deserialize<FMStructs.Extensions.EXT_HeaderName>(naglowekData.aData);
+					var headerName = FMStructs.FM.Deserialize<FMStructs.Extensions.EXT_HeaderName>(naglowekData.aData);
 
 					var linie = FMWizualizacja.GetString(headerName.aName).Split('\n');
 
@@ -638,7 +638,7 @@ namespace MemViewer
 				if (rekordyExtension.Exists((e) => { return (e.iType == 3); }))
 				{
 					var adresData = rekordyExtension.FindLast((e) => { return (e.iType == 3); });
-					var headerStreet = FMStructs.Deserialize<FMStructs.Extensions.EXT_HeaderStreet>(adresData.aData);
+					var headerStreet = FMStructs.FM.Deserialize<FMStructs.Extensions.EXT_HeaderStreet>(adresData.aData);
 
 					FMWizualizacja.NaglowekData.miejscowosc = FMWizualizacja.GetString(headerStreet.szLocality);
 					FMWizualizacja.NaglowekData.kodPocztowy = FMWizualizacja.GetString(headerStreet.szZipCode);
@@ -656,7 +656,7 @@ namespace MemViewer
 				// taken from the first type 1 record.
 				if (rekordyExtension.Exists((e) => e.iType == 1))
 				{
-					FMWizualizacja.NaglowekData.NIP = FMWizualizacja.GetString(FMStructs.Deserialize<FMStructs.Extensions.EXT_FiscalData>(rekordyExtension.Find((e) => e.iType == 1).aData).szNip);
+					FMWizualizacja.NaglowekData.NIP = FMWizualizacja.GetString(FMStructs.FM.Deserialize<FMStructs.Extensions.EXT_FiscalData>(rekordyExtension.Find((e) => e.iType == 1).aData).szNip);
 					nipWizualizacja = true;
 				}
 
@@ -681,7 +681,7 @@ namespace MemViewer
 						for (var i = 0; (i + Memory.Journal.recordSize) <= bytecodeFile.Length; i += Memory.Journal.recordSize)
 						{
 							if (bytecodeFile[i] != 0 && bytecodeFile[i] < 7)
-								rekordyJournal.Add(FMStructs.Deserialize<FMStructs.Journal.NFMJournal>(bytecodeFile.SubArray(i, Memory.Journal.recordSize)));
+								rekordyJournal.Add(FMStructs.FM.Deserialize<FMStructs.Journal.NFMJournal>(bytecodeFile.SubArray(i, Memory.Journal.recordSize)));
 							else
 							{
 								bool pustyRekord = true;
@@ -724,7 +724,7 @@ namespace MemViewer
 						for (i = 0; (i + Memory.KeyExtension.recordSize) <= bytecodeFile.Length; i += Memory.KeyExtension.recordSize)
 						{
 							if (bytecodeFile[i] != 0 && bytecodeFile[i] < 3)
-								rekordyKeyExtensions.Add(FMStructs.Deserialize<FMStructs.Extensions.NFMSpecialKeyExtension>(bytecodeFile.SubArray(i, Memory.KeyExtension.recordSize)));
+								rekordyKeyExtensions.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMSpecialKeyExtension>(bytecodeFile.SubArray(i, Memory.KeyExtension.recordSize)));
 							else
 							{
 								bool pustyRekord = true;
@@ -810,7 +810,7 @@ namespace MemViewer
 					for (i = 0; (i + Memory.KeyExtension.recordSize) <= bytecodeFile.Length; i += Memory.KeyExtension.recordSize)
 					{
 						if (bytecodeFile[i] != 0 && bytecodeFile[i] < 3)
-							rekordyKeyExtensions.Add(FMStructs.Deserialize<FMStructs.Extensions.NFMSpecialKeyExtension>(bytecodeFile.SubArray(i, Memory.KeyExtension.recordSize)));
+							rekordyKeyExtensions.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMSpecialKeyExtension>(bytecodeFile.SubArray(i, Memory.KeyExtension.recordSize)));
 						else
 						{
 							bool pustyRekord = true;
@@ -860,7 +860,7 @@ namespace MemViewer
 		/// </summary>
 		private string GetCashRegisterNumber()
 		{
-			var extension = FMStructs.Deserialize<FMStructs.Extensions.EXT_FiscalData>(rekordyExtension.FindLast((e) => e.iType == 1).aData);
+			var extension = FMStructs.FM.Deserialize<FMStructs.Extensions.EXT_FiscalData>(rekordyExtension.FindLast((e) => e.iType == 1).aData);
 			return FMWizualizacja.GetString(extension.szPosId) + "\n" + FMWizualizacja.GetString(extension.szCashierId);
 		}
 		#endregion ładowanie z plików
