@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using Upos;
 using Telviro.Certification;
 using System.Security.Cryptography;
-using Telviro.Certification.Builder;
-using Telviro.Certification.Formatter;
 using Encoding = System.Text.Encoding;
 using Newtonsoft.Json;
 using ProtMem;
@@ -491,10 +489,10 @@ namespace MemViewer
         {
             get
             {
-                // Adds a trailing backslash only when the name is set, so an empty printer name
+                // Adds a trailing separator only when the name is set, so an empty printer name
                 // leaves no empty folder level in the path.
                 if (nazwaDrukarki != "")
-                    return nazwaDrukarki + "\\";
+                    return nazwaDrukarki + "/";
                 else return nazwaDrukarki;
             }
         }
@@ -503,7 +501,7 @@ namespace MemViewer
             get
             {
                 if (SDLabel != "")
-                    return SDLabel + "\\";
+                    return SDLabel + "/";
                 else return SDLabel;
             }
         }

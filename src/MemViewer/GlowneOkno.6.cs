@@ -15,7 +15,7 @@ namespace MemViewer
     {
         #region PCHR methods
 
-        private bool downloadProtMData(SDFile SDFile, string path)
+        private bool downloadProtMData(SDFile SDFile, string path = "")
         {
             if (!SDFile.IsAllowed)
                 return false;
@@ -245,7 +245,7 @@ namespace MemViewer
             {
                 // The local files belong to a different printer, so they are removed. The caller
                 // then treats the copy as absent.
-                Directory.Delete(subpathProt, true); // skasuj lokalne pliki bo nie pasuja na drukarce
+                Directory.Delete(AppDomain.CurrentDomain.BaseDirectory + subpathProt, true); // skasuj lokalne pliki bo nie pasuja na drukarce
             }
             catch (Exception ex)
             {
@@ -532,7 +532,7 @@ namespace MemViewer
                 protGlobalIndex = new List<GlobalIndexFile>();
                 if (File.Exists(protDirPath + @"dziennik//globalindex.json"))
                 {
-                    string index = File.ReadAllText(protDirPath + @"dziennik\globalindex.json");
+                    string index = File.ReadAllText(protDirPath + @"dziennik/globalindex.json");
                     protGlobalIndex = JsonConvert.DeserializeObject<List<GlobalIndexFile>>(index);
                     // Day 0 means the global index holds no days, so no newer day is looked for.
                     if (getLastDayFromGlobal() != 0)

@@ -625,11 +625,11 @@ namespace MemViewer
                             StopCzekaj();
                         }
                     }
-                    if (File.Exists(protDirPath + @"daneini\nieudane.dat"))
+                    if (File.Exists(protDirPath + @"daneini/nieudane.dat"))
                     {
                         var f = new oknoNieudane();
                         f.NazwaOkna = "Nieudane Wysłki";
-                        f.nieudaneWysylki = File.ReadAllLines(protDirPath + @"daneini\nieudane.dat");
+                        f.nieudaneWysylki = File.ReadAllLines(protDirPath + @"daneini/nieudane.dat");
                         f.LoadData();
                         f.ShowDialog();
                     }
@@ -658,11 +658,11 @@ namespace MemViewer
                             StopCzekaj();
                         }
                     }
-                    if (File.Exists(protDirPath + @"daneini\historia.dat"))
+                    if (File.Exists(protDirPath + @"daneini/historia.dat"))
                     {
                         var f = new oknoRtf();
                         f.NazwaOkna = "Historia Wysyłek";
-                        f.Lines = File.ReadAllLines(protDirPath + @"daneini\historia.dat");
+                        f.Lines = File.ReadAllLines(protDirPath + @"daneini/historia.dat");
                         f.ShowDialog();
                     }
                     else

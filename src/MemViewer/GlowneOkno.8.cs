@@ -6,13 +6,10 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using CertificateRevocation;
 using ExtForms;
 using FMStructs;
 using FMStructs.Journal;
-using MemViewer.Properties;
 using Newtonsoft.Json;
-using ProtFmDatastructures;
 using ProtMem;
 
 namespace MemViewer

@@ -108,6 +108,9 @@ namespace MemViewer
             this.btnLoadFilesFromDisc = new System.Windows.Forms.Button();
             this.txtOffCertPath = new System.Windows.Forms.TextBox();
             this.btnOffLoadCert = new System.Windows.Forms.Button();
+            this.btnOffVerifyJSON = new System.Windows.Forms.Button();
+            this.btnOffWizualizeJSON = new System.Windows.Forms.Button();
+            this.btnOffWizualizeJSONNoVer = new System.Windows.Forms.Button();
             this.btnDebug = new System.Windows.Forms.Button();
             this.grpSzukaj.SuspendLayout();
             this.grpSzukajBin.SuspendLayout();
@@ -977,6 +980,9 @@ namespace MemViewer
             this.grpOffline.Controls.Add(this.btnLoadFilesFromDisc);
             this.grpOffline.Controls.Add(this.txtOffCertPath);
             this.grpOffline.Controls.Add(this.btnOffLoadCert);
+            this.grpOffline.Controls.Add(this.btnOffVerifyJSON);
+            this.grpOffline.Controls.Add(this.btnOffWizualizeJSON);
+            this.grpOffline.Controls.Add(this.btnOffWizualizeJSONNoVer);
             this.grpOffline.Location = new System.Drawing.Point(40, 166);
             this.grpOffline.Margin = new System.Windows.Forms.Padding(4);
             this.grpOffline.Name = "grpOffline";
@@ -995,7 +1001,7 @@ namespace MemViewer
             this.tabMemoryTypeOff.Margin = new System.Windows.Forms.Padding(4);
             this.tabMemoryTypeOff.Name = "tabMemoryTypeOff";
             this.tabMemoryTypeOff.SelectedIndex = 0;
-            this.tabMemoryTypeOff.Size = new System.Drawing.Size(381, 369);
+            this.tabMemoryTypeOff.Size = new System.Drawing.Size(381, 350);
             this.tabMemoryTypeOff.TabIndex = 32;
             this.tabMemoryTypeOff.SelectedIndexChanged += new System.EventHandler(this.tabMemoryTypeOff_SelectedIndexChanged);
             // 
@@ -1341,6 +1347,39 @@ namespace MemViewer
             this.btnOffLoadCert.Text = "Wczytaj Certyfikat";
             this.btnOffLoadCert.UseVisualStyleBackColor = true;
             this.btnOffLoadCert.Click += new System.EventHandler(this.btnOffLoadCert_Click);
+            // 
+            // btnOffVerifyJSON
+            // 
+            this.btnOffVerifyJSON.Location = new System.Drawing.Point(8, 474);
+            this.btnOffVerifyJSON.Margin = new System.Windows.Forms.Padding(4);
+            this.btnOffVerifyJSON.Name = "btnOffVerifyJSON";
+            this.btnOffVerifyJSON.Size = new System.Drawing.Size(113, 58);
+            this.btnOffVerifyJSON.TabIndex = 6;
+            this.btnOffVerifyJSON.Text = "Wczytaj JSON do weryfikacji";
+            this.btnOffVerifyJSON.UseVisualStyleBackColor = true;
+            this.btnOffVerifyJSON.Click += new System.EventHandler(this.btnOffVerifyJSON_Click);
+            // 
+            // btnOffWizualizeJSON
+            // 
+            this.btnOffWizualizeJSON.Location = new System.Drawing.Point(129, 474);
+            this.btnOffWizualizeJSON.Margin = new System.Windows.Forms.Padding(4);
+            this.btnOffWizualizeJSON.Name = "btnOffWizualizeJSON";
+            this.btnOffWizualizeJSON.Size = new System.Drawing.Size(113, 58);
+            this.btnOffWizualizeJSON.TabIndex = 7;
+            this.btnOffWizualizeJSON.Text = "Wczytaj JSON do prezentacji";
+            this.btnOffWizualizeJSON.UseVisualStyleBackColor = true;
+            this.btnOffWizualizeJSON.Click += new System.EventHandler(this.btnOffWizualizeJSON_Click);
+            // 
+            // btnOffWizualizeJSONNoVer
+            // 
+            this.btnOffWizualizeJSONNoVer.Location = new System.Drawing.Point(249, 474);
+            this.btnOffWizualizeJSONNoVer.Margin = new System.Windows.Forms.Padding(4);
+            this.btnOffWizualizeJSONNoVer.Name = "btnOffWizualizeJSONNoVer";
+            this.btnOffWizualizeJSONNoVer.Size = new System.Drawing.Size(113, 58);
+            this.btnOffWizualizeJSONNoVer.TabIndex = 8;
+            this.btnOffWizualizeJSONNoVer.Text = "Prezentacja JSON bez weryfikacji";
+            this.btnOffWizualizeJSONNoVer.UseVisualStyleBackColor = true;
+            this.btnOffWizualizeJSONNoVer.Click += new System.EventHandler(this.btnOffWizualizeJSONNoVer_Click);
             // 
             // btnDebug
             // 

@@ -6,12 +6,8 @@ using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 
-using MemViewer.Properties;
 
-using UposProtocol.Tracing.Logging;
-using UposProtocol;
 using static Telviro.Certification.Certificates;
-using UposProtocol.Crypto.Utils;
 using System.Net.Sockets;
 using FMStructs.Journal;
 using System.Collections.Generic;
@@ -20,7 +16,6 @@ using FMStructs.Events;
 using FMStructs.Extensions;
 using ProtMem;
 using System.Threading;
-using FMStructs.Operations;
 
 namespace MemViewer
 {
@@ -156,6 +151,9 @@ namespace MemViewer
         private GroupBox grpOffline;
         private TextBox txtOffCertPath;
         private Button btnOffLoadCert;
+        private Button btnOffVerifyJSON;
+        private Button btnOffWizualizeJSON;
+        private Button btnOffWizualizeJSONNoVer;
         private Button btnDebug;
         private Button btnLoadFilesFromDisc;
         private Button btnStopWydrukPM;
@@ -187,11 +185,11 @@ namespace MemViewer
 
         private DateTime czasDrukarki;
         /// <summary>
-        /// Folder names end with a backslash so they can be joined directly to a base path.
+        /// Folder names end with a separator so they can be joined directly to a base path.
         /// </summary>
-        public const string fmFolderName = "fisk\\";
-        public const string protFolderName = "pchr\\";
-        public const string subfolderName = "MemData\\";
+        public const string fmFolderName = "fisk/";
+        public const string protFolderName = "pchr/";
+        public const string subfolderName = "MemData/";
         public bool isOffline;
         private Telviro.Certification.Certificates certData;
         private bool OverrideSlowLoadPCHR;
