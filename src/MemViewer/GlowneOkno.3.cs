@@ -640,7 +640,9 @@ namespace MemViewer
 
             saveConfig();
             // Application.Exit closes every open form, including the hidden wait window, which
-            // would otherwise keep the application running.
+            // would otherwise keep the application running. Exit raises FormClosing again, which
+            // must not run this handler a second time.
+            FormClosing -= GlowneOkno_FormClosing;
             Application.Exit();
         }
 

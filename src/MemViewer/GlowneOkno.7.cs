@@ -565,20 +565,20 @@ namespace MemViewer
                 // handler accepts both buttons for this reason.
                 if (isOffline)
                 {
-                    cmsWysylki.Show(btnOffNieudanePM, openMenuPosition);
+                    PokazMenu(cmsWysylki, btnOffNieudanePM, openMenuPosition);
                 }
                 else
-                    cmsWysylki.Show(btnNieudanePM, openMenuPosition);
+                    PokazMenu(cmsWysylki, btnNieudanePM, openMenuPosition);
             }
         }
 
         /// <summary>
-        /// One menu, cmsWysylki, serves two buttons with different item sets. SourceControl tells
+        /// One menu, cmsWysylki, serves two buttons with different item sets. Its Tag tells
         /// which set was shown, so item texts must match the ones added in the opening handlers.
         /// </summary>
         private void cmsWysylki_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            var control = (sender as ContextMenuStrip).SourceControl;
+            var control = (Control)(sender as ContextMenuStrip).Tag;
             string option = e.ClickedItem.Text;
             if (control.Name == btnNieudanePM.Name || control.Name == btnOffNieudanePM.Name)
             {
@@ -694,7 +694,7 @@ namespace MemViewer
                     openMenuPosition.X -= (cmsWysylki.Width - btnProtLoadAll.Width) / 2;
                 }
 
-                cmsWysylki.Show(btnProtLoadAll, openMenuPosition);
+                PokazMenu(cmsWysylki, btnProtLoadAll, openMenuPosition);
             }
         }
 

@@ -26,6 +26,16 @@ namespace MemViewer
         /// </summary>
         private const int porcjaFM = 0x8000;
 
+        /// <summary>
+        /// Mono sets a menu's SourceControl only for a right click, so the button that opens a
+        /// shared menu is kept in its Tag, which the ItemClicked handlers read.
+        /// </summary>
+        private void PokazMenu(ContextMenuStrip menu, Control przycisk, System.Drawing.Point p)
+        {
+            menu.Tag = przycisk;
+            menu.Show(przycisk, p);
+        }
+
         #region Pasek stanu
         private void NaWatkuUI(MethodInvoker akcja)
         {
@@ -65,7 +75,6 @@ namespace MemViewer
             grpConnectTCP.Visible = cboConnection.SelectedIndex == 1;
             isOffline = cboConnection.SelectedIndex == 2;
             grpOffline.Visible = isOffline;
-            tabMemoryType.Visible = !isOffline;
             if (op != null)
                 op.Clear();
         }

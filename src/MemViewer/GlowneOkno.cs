@@ -721,7 +721,7 @@ namespace MemViewer
                     p.X -= (cmsRodzajRaportu.Width - btnMiesiecznyFM.Width) / 2;
                 }
 
-                cmsRodzajRaportu.Show(btnMiesiecznyFM, p);
+                PokazMenu(cmsRodzajRaportu, btnMiesiecznyFM, p);
             }
         }
         void btnRozliczeniowy_Click(object sender, EventArgs e)
@@ -743,7 +743,7 @@ namespace MemViewer
                         p.X -= (cmsRodzajRaportu.Width - btnRozliczeniowyFM.Width) / 2;
                     }
 
-                    cmsRodzajRaportu.Show(btnRozliczeniowyFM, p);
+                    PokazMenu(cmsRodzajRaportu, btnRozliczeniowyFM, p);
                 }
                 else
                 {
@@ -754,10 +754,10 @@ namespace MemViewer
 
         void cmsRodzajRaportu_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            // The button that opened the shared menu is found through SourceControl and compared
+            // The button that opened the shared menu is found through its Tag and compared
             // by control name, and the item is matched by its exact text, so renaming a button or
             // a menu item changes which report runs.
-            Control c = (sender as ContextMenuStrip).SourceControl;
+            Control c = (Control)(sender as ContextMenuStrip).Tag;
             string selected = e.ClickedItem.Text;
             if (c.Name == btnRozliczeniowyFM.Name)
             {
