@@ -236,6 +236,8 @@ namespace MemViewer
             // This sets nazwaDrukarki to the literal FromFMFile as a marker instead of a real
             // printer name.
             nazwaDrukarki = "FromFMFile";
+            isOffline = true;
+            fmDirPath = AppDomain.CurrentDomain.BaseDirectory + subpathFM;
             fiskTabEnabled(true);
             btnLoadFiskMemBin.Visible = true;
         }

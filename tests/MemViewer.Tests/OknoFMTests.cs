@@ -61,3 +61,78 @@ namespace MemViewer.Tests
         }
     }
 }
+
+namespace MemViewer.Tests
+{
+    /// <summary>The window's start, its config, and the whole fiscal memory .bin dump mode.</summary>
+    public class OknoKonfiguracjaTests
+    {
+        [Fact]
+        public void ConfigIsReadAtStartAndWrittenOnClose()
+        {
+            using (var okno = new OknoGlowne("ConnectionType=ETH\nConnectionName=10.0.0.7 ; komentarz\nBaud=57600\nAskForFilesPCHR=0\n"))
+            {
+                okno.Na(() =>
+                {
+                    Assert.Equal("ETHERNET", OknoGlowne.Kontrolka<ComboBox>(okno.Okno, "cboConnection").Text);
+                    Assert.Equal("10.0.0.7 ", OknoGlowne.Kontrolka<TextBox>(okno.Okno, "txtIP").Text);
+                    Assert.Equal("57600", OknoGlowne.Kontrolka<ComboBox>(okno.Okno, "cboRsSpeed").Text);
+                    Assert.True(OknoGlowne.Kontrolka<GroupBox>(okno.Okno, "grpConnectTCP").Visible);
+                    OknoGlowne.Kontrolka<TextBox>(okno.Okno, "txtIP").Text = "127.0.0.1";
+                });
+            }
+            string[] config = File.ReadAllLines(OknoGlowne.Katalog + "config");
+            Assert.Contains("ConnectionType=ETH; RS/ETH connection type", config);
+            Assert.Contains("ConnectionName=127.0.0.1; COM/IP ", config);
+            Assert.Contains("AskForFilesPCHR=0", config);
+        }
+
+        [Fact]
+        public void BinDumpIsSplitIntoAreasAndLoaded()
+        {
+            string fisk = Path.Combine(Path.GetTempPath(), "fisk" + Guid.NewGuid().ToString("N"));
+            string bin = fisk + ".bin";
+            PamiecTestowa.ZapiszFM(fisk);
+            byte[] zrzut = new byte[Memory.Journal.Adres + Memory.Journal.Zakres];
+            uint[] adresy = { Memory.Daily.Adres, Memory.Event.Adres, Memory.Extension.Adres, Memory.Journal.Adres, Memory.KeyExtension.Adres };
+            for (int i = 0; i < adresy.Length; i++)
+                File.ReadAllBytes(Path.Combine(fisk, PamiecTestowa.Obszary[i])).CopyTo(zrzut, adresy[i]);
+            // stored inverted, as a dump starting with 0xFF is
+            for (int i = 0; i < zrzut.Length; i++)
+                zrzut[i] ^= 0xFF;
+            File.WriteAllBytes(bin, zrzut);
+            zrzut = null;
+            try
+            {
+                using (var okno = new OknoGlowne("OverrideLoadFileBin=1\n"))
+                {
+                    var status = OknoGlowne.Kontrolka<StatusStrip>(okno.Okno, "statusStrip").Items[0];
+                    foreach (var zly in new[] { new byte[0], new byte[] { 0x12, 0 }, new byte[1024] })
+                    {
+                        File.WriteAllBytes(fisk + ".zly.bin", zly);
+                        okno.Pliki.Enqueue(fisk + ".zly.bin");
+                        okno.Kliknij("btnLoadFiskMemBin");
+                        Assert.StartsWith("Niepoprawny plik .bin", status.Text);
+                    }
+                    Assert.Equal("Niepoprawny plik .bin (Event - Out of range)", status.Text);
+
+                    okno.Pliki.Enqueue(bin);
+                    okno.Kliknij("btnLoadFiskMemBin");
+                    Assert.Equal("Plik Wczytano poprawnie", status.Text);
+                    okno.Odpowiedz<oknoPchrSelect>();
+                    okno.Kliknij("btnDoboweFM");
+                    Assert.Contains("RAPORT FISKALNY DOBOWY", okno.Tekst);
+                    okno.Kliknij("btnSumaryczneFM");
+                    Assert.Contains("#0001 KASJER 1", okno.Tekst);
+                    Assert.Equal("", okno.Komunikat);
+                }
+            }
+            finally
+            {
+                File.Delete(bin);
+                File.Delete(fisk + ".zly.bin");
+                Directory.Delete(fisk, true);
+            }
+        }
+    }
+}
