@@ -94,7 +94,7 @@ namespace Simple_Tool
                 // Err_portOpen plus the port udpScan reports.
                 udpScan.SetUdpPort(txtDetectPort.Text);
                 BindingSource bs;
-                bs = new BindingSource(null, null);
+                bs = new BindingSource(null, "");
                 bs.DataSource = udpScan.GetPrinters();
                 // Clearing the source first makes the grid drop the previous result's columns
                 // before the new list is bound.

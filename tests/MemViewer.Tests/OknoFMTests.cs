@@ -59,6 +59,39 @@ namespace MemViewer.Tests
             Assert.Contains("SKRÓTY DOKUMENTÓW SPRZEDAŻY", Raport("btnOffSkrotyFM"));
             Assert.Equal("", okno.Komunikat);
         }
+
+        [Fact]
+        public void ReportIsSavedAsRtfAndPrintedPageByPage()
+        {
+            okno.Wywolaj("LoadFilesFromDiscFM", fisk);
+            okno.Odpowiedz<oknoPchrSelect>();
+            string raport = Raport("btnOffDoboweFM");
+
+            okno.Pliki.Enqueue(fisk + "/raport.rtf");
+            okno.Kliknij("btnZapisz");
+            var zapisany = new RichTextBox();
+            zapisany.LoadFile(fisk + "/raport.rtf", RichTextBoxStreamType.RichText);
+            // (Mono's RTF writer mangles letters outside its code page, so the lines are compared)
+            Assert.Equal(raport.Split('\n')[0], zapisany.Lines[0]);
+            Assert.Contains("RAPORT FISKALNY DOBOWY", zapisany.Text);
+
+            int strony = 0;
+            bool dalej = true;
+            okno.Wywolaj("printDocument_BeginPrint", null, new System.Drawing.Printing.PrintEventArgs());
+            using (var bitmapa = new System.Drawing.Bitmap(400, 300))
+            using (var grafika = System.Drawing.Graphics.FromImage(bitmapa))
+                while (dalej && strony < 100)
+                {
+                    var strona = new System.Drawing.Printing.PrintPageEventArgs(grafika, new System.Drawing.Rectangle(20, 20, 360, 260),
+                        new System.Drawing.Rectangle(0, 0, 400, 300), new System.Drawing.Printing.PageSettings());
+                    okno.Wywolaj("printDocument_PrintPage", null, strona);
+                    dalej = strona.HasMorePages;
+                    strony++;
+                }
+            int linie = raport.Split('\n').Length;
+            Assert.InRange(strony, 2, linie);
+            Assert.Equal(raport.Length, (int)okno.Pole("checkPrint"));
+        }
     }
 }
 

@@ -53,7 +53,10 @@ namespace MemViewer.Tests
 
         public void Na(Action akcja)
         {
-            Okno.Invoke(new MethodInvoker(akcja));
+            IAsyncResult wynik = Okno.BeginInvoke(new MethodInvoker(akcja));
+            if (!wynik.AsyncWaitHandle.WaitOne(120000))
+                throw new TimeoutException("Okno nie odpowiada");
+            Okno.EndInvoke(wynik);
         }
 
         public object Pole(string nazwa)
@@ -169,8 +172,17 @@ namespace MemViewer.Tests
             Action<Form> odpowiedz;
             lock (odpowiedzi)
                 odpowiedzi.TryGetValue(f.GetType(), out odpowiedz);
-            if (odpowiedz != null)
-                odpowiedz(f);
+            try
+            {
+                if (odpowiedz != null)
+                    odpowiedz(f);
+            }
+            catch (Exception e)
+            {
+                lock (Komunikaty)
+                    Komunikaty.Add(e.ToString());
+                f.Close();
+            }
         }
 
         public void Dispose()

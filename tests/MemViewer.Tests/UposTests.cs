@@ -35,14 +35,21 @@ namespace MemViewer.Tests
             File.WriteAllBytes(Folder + "/pchr/dziennik/ABC12345678_0001.json", Json);
             for (int i = 0; i < 60; i++)
                 File.WriteAllText(Folder + "/pchr/dziennik/ABC12345678_" + (i + 2).ToString("D4") + ".index", "x");
+            Proc = Uruchom(Folder, Tcp, Udp);
+        }
+
+        /// <summary>Starts the stand-in on a memory folder and waits until it listens.</summary>
+        public static Process Uruchom(string folder, int tcp, int udp)
+        {
             string exe = AppDomain.CurrentDomain.BaseDirectory.Replace("tests/MemViewer.Tests", "stubs/Printer") + "/Printer.exe";
-            Proc = Process.Start(new ProcessStartInfo("mono", exe + " " + Folder + " " + Tcp + " " + Udp)
+            Process proc = Process.Start(new ProcessStartInfo("mono", exe + " " + folder + " " + tcp + " " + udp)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 StandardOutputEncoding = Encoding.UTF8
             });
-            Assert.StartsWith("Drukarka gotowa", Proc.StandardOutput.ReadLine());
+            Assert.StartsWith("Drukarka gotowa", proc.StandardOutput.ReadLine());
+            return proc;
         }
 
         public static int WolnyPort()
