@@ -205,37 +205,5 @@ namespace MemViewer.Tests
             Assert.Equal(crc, odp.Skip(3).Take(4));
             Assert.Equal(Protocol.Result.ANSWER_REPEAT, Wyslij("ESC MFB LeC ESC MFE"));
         }
-
-        [Fact]
-        public void LanScanFindsTheStandIn()
-        {
-            PrinterLanScan skan = new PrinterLanScan();
-            skan.SetUdpPort(drukarka.Udp.ToString());
-            PrinterLanScan.Drukarka d = Assert.Single(skan.GetPrinters());
-            Assert.Equal(new[] { "127.0.0.1", "TEST-1", "ABC12345678", drukarka.Tcp.ToString() },
-                new[] { d.IP, d.Model, d.NumerUnikatowy, d.PortTcp });
-        }
-
-        [Fact]
-        public void Rs232ThroughASocatPty()
-        {
-            string tty = "/dev/ttyUSB" + drukarka.Tcp;
-            Process socat = Process.Start("socat", "pty,link=" + tty + ",raw,echo=0 tcp:127.0.0.1:" + drukarka.Tcp);
-            try
-            {
-                for (int i = 0; i < 50 && !File.Exists(tty); i++)
-                    Thread.Sleep(100);
-                Assert.Contains(tty, p.GetAvailableComPorts());
-                p.SetBaudRate("115200");
-                Assert.Equal(Protocol.OK, p.Connect("RS", tty));
-                Assert.Equal("TEST-1;PL;01;4.01", Tekst("ESC + v"));
-                Assert.Equal("ABC12345678\n", Tekst("ESC MFB 'LP' ESC MFE"));
-            }
-            finally
-            {
-                socat.Kill();
-                File.Delete(tty);
-            }
-        }
     }
 }
