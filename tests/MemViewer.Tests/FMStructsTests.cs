@@ -31,9 +31,13 @@ namespace MemViewer.Tests
         /// </summary>
         public static NFMDailyRecord Dobowy(ushort nr, DateTime druk, ulong netA, ulong ptuA, uint paragony)
         {
+            return DobowyRekord(nr, druk, netA, ptuA, paragony).Jako<NFMDailyRecord>();
+        }
+
+        public static Rekord DobowyRekord(ushort nr, DateTime druk, ulong netA, ulong ptuA, uint paragony)
+        {
             return new Rekord(1024).U8(0, 0xDD).U8(0xFF, 0xAA).U8(0x1FF, 0x55).U16(2, nr).U32(20, Czas(druk))
-                .U32(40, paragony).U64(56, netA).U64(120, ptuA).U64(176, ptuA).U64(184, netA + ptuA)
-                .Jako<NFMDailyRecord>();
+                .U32(40, paragony).U64(56, netA).U64(120, ptuA).U64(176, ptuA).U64(184, netA + ptuA);
         }
 
         public static Rekord Zdarzenie(byte typ, ushort doba, DateTime data)

@@ -29,12 +29,13 @@ namespace MemViewer.Tests
             Directory.CreateDirectory(folder);
             var pliki = new List<byte[]>
             {
-                Zlacz(Dobowy(1, new DateTime(2021, 1, 1, 22, 0, 0), 10000, 2200, 3), Dobowy(2, new DateTime(2021, 1, 2, 22, 0, 0), 20000, 4600, 4),
-                    Dobowy(3, new DateTime(2021, 1, 3, 19, 0, 0), 1000, 230, 1)),
-                Zlacz(new Rekord(64).U8(0, 1).U16(1, 1).U32(3, Rekord.Czas(new DateTime(2021, 1, 1, 8, 0, 0))).Txt(7, "4.01")
+                Zlacz(Rekord.DobowyRekord(1, new DateTime(2021, 1, 1, 22, 0, 0), 10000, 2200, 3).Dane,
+                    Rekord.DobowyRekord(2, new DateTime(2021, 1, 2, 22, 0, 0), 20000, 4600, 4).Dane,
+                    Rekord.DobowyRekord(3, new DateTime(2021, 1, 3, 19, 0, 0), 1000, 230, 1).Dane),
+                Zlacz(Rekord.Zdarzenie(1, 1, new DateTime(2021, 1, 1, 8, 0, 0)).Txt(7, "4.01")
                         .U32(23, 0x0D0C0B0A).Txt(27, Numer).Txt(43, "FAB-001").Dane,
-                    new Rekord(64).U8(0, 7).U16(1, 1).U32(3, Rekord.Czas(new DateTime(2021, 1, 1, 8, 1, 0))).U16(7, 2300).U16(9, 800).Dane,
-                    new Rekord(64).U8(0, 16).U16(1, 3).U32(3, Rekord.Czas(new DateTime(2021, 1, 3, 20, 0, 0))).Dane),
+                    Rekord.Zdarzenie(7, 1, new DateTime(2021, 1, 1, 8, 1, 0)).U16(7, 2300).U16(9, 800).Dane,
+                    Rekord.Zdarzenie(16, 3, new DateTime(2021, 1, 3, 20, 0, 0)).Dane),
                 Zlacz(new Rekord(1024).U8(0, 2).Txt(1, "SKLEP\nU JANA").U8(1001, 1).U8(1002, 2).Dane,
                     new Rekord(1024).U8(0, 3).Txt(1, "Kraków").Txt(65, "30-001").Txt(73, "Długa").Txt(137, "5").Txt(169, "Kraków").Dane,
                     new Rekord(1024).U8(0, 1).Txt(1, "5260250274").Txt(17, "0001").Txt(49, "KASJER 1").Dane),
@@ -49,12 +50,6 @@ namespace MemViewer.Tests
                 File.WriteAllText(Path.Combine(folder, "printerId.bin"), Numer + ";" + czasZrzutu + ";MODEL-1;"
                     + BitConverter.ToInt32(crc.Reverse().ToArray(), 0).ToString("X2"));
             }
-        }
-
-        static byte[] Dobowy(ushort nr, DateTime druk, ulong netA, ulong ptuA, uint paragony)
-        {
-            return new Rekord(1024).U8(0, 0xDD).U8(0xFF, 0xAA).U8(0x1FF, 0x55).U16(2, nr).U32(20, Rekord.Czas(druk))
-                .U32(40, paragony).U64(56, netA).U64(120, ptuA).U64(176, ptuA).U64(184, netA + ptuA).Dane;
         }
 
         static byte[] Zlacz(params byte[][] rekordy)
