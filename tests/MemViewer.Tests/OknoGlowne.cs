@@ -38,6 +38,8 @@ namespace MemViewer.Tests
                 Okno = okno;
                 Application.Run(okno);
             });
+            // A window that hangs must fail its test, not keep the test run alive.
+            watekUI.IsBackground = true;
             watekUI.SetApartmentState(ApartmentState.STA);
             watekUI.Start();
             Assert.True(gotowe.WaitOne(30000));
@@ -139,8 +141,9 @@ namespace MemViewer.Tests
                         if (f.Visible && f != Okno && !(f is oknoCzekajV2))
                             f.BeginInvoke(new MethodInvoker(() => OdpowiedzNa(f)));
                 }
-                catch (InvalidOperationException)
+                catch (Exception)
                 {
+                    // a form closing while it is looked at is looked at again in the next round
                 }
             }
         }
@@ -187,9 +190,18 @@ namespace MemViewer.Tests
 
         public void Dispose()
         {
-            Na(() => Okno.Close());
-            watekUI.Join(30000);
-            koniec = true;
+            try
+            {
+                Na(() => Okno.Close());
+                watekUI.Join(30000);
+            }
+            finally
+            {
+                koniec = true;
+                var watek = (Thread)Pole("_watek");
+                if (watek != null && watek.IsAlive)
+                    watek.IsBackground = true;
+            }
         }
     }
 }
