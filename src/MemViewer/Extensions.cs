@@ -13,5 +13,13 @@ namespace MemViewer
             Array.Copy(data, index, result, 0, length);
             return result;
         }
+
+        /// <summary>
+        /// The last second of the day, so that a range ending on that day holds the whole day.
+        /// </summary>
+        public static DateTime KoniecDnia(this DateTime data)
+        {
+            return data.Date.AddDays(1).AddSeconds(-1);
+        }
     }
 }

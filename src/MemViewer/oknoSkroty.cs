@@ -35,14 +35,11 @@ namespace MemViewer
             }
         }
 
-        /// <summary>
-        /// The last second of the end day, so the whole day is in the range.
-        /// </summary>
         public DateTime DataKoniec
         {
             get
             {
-                return dtpKoniec.Value.Date.AddDays(1).AddSeconds(-1);
+                return dtpKoniec.Value.KoniecDnia();
             }
         }
 
