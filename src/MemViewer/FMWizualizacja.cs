@@ -424,7 +424,7 @@ namespace MemViewer
             return (stawka / 100m).ToString("0.00") + "%";
         }
 
-        static string NazwaZdarzenia(int typ)
+        internal static string NazwaZdarzenia(int typ)
         {
             return typ > 0 && typ < nazwyZdarzen.Length ? nazwyZdarzen[typ] : "Zdarzenie typu " + typ;
         }

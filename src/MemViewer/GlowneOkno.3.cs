@@ -424,8 +424,8 @@ namespace MemViewer
         private void btnZapisz_Click(object sender, EventArgs e)
         {
             // When signature errors are present, saving is blocked on every tab except the first
-            // one, and the failing JPKIDs are listed instead.
-            if (RSAError == true && tabMemoryType.SelectedIndex != 0)
+            // one of the mode's tab control (online or OFFLINE), and the failing JPKIDs are listed instead.
+            if (RSAError == true && (isOffline ? tabMemoryTypeOff : tabMemoryType).SelectedIndex != 0)
             {
                 string displayString = "Błąd podpisu dokumentów w pamięci chronionej" + Environment.NewLine;
                 foreach (long jpkid in protPokaz.JpkidFailedRSACheck)

@@ -17,8 +17,9 @@ namespace MemViewer
         // The codes SwitchDataBy.Filter.EventTypes selects in the protected memory.
         private static readonly int[] TypyPM = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 11, 14, 16, 17, 18, 19, 20, 21, 22, 23, 24, 27 };
 
-        // Names where the event's payload (TDaneZdarzenia.cs) or the program says what it is; the
-        // other types show their number only.
+        // Protected memory names where the event's payload (TDaneZdarzenia.cs) or the program says
+        // what it is; the other types show their number only. The fiscal memory list takes the
+        // names its report prints.
         private static readonly Dictionary<int, string> NazwyTypow = new Dictionary<int, string>
         {
             { 7, "zmiana stawek PTU" }, { 8, "zmiana czasu" }, { 9, "zmiana waluty" },
@@ -125,7 +126,10 @@ namespace MemViewer
             foreach (int typ in pamiecChroniona ? TypyPM : TypyFM)
             {
                 typy.Add(typ);
-                cboTyp.Items.Add(NazwyTypow.ContainsKey(typ) ? typ + " - " + NazwyTypow[typ] : typ.ToString());
+                if (!pamiecChroniona)
+                    cboTyp.Items.Add(typ + " - " + FMWizualizacja.NazwaZdarzenia(typ));
+                else
+                    cboTyp.Items.Add(NazwyTypow.ContainsKey(typ) ? typ + " - " + NazwyTypow[typ] : typ.ToString());
             }
             cboTyp.SelectedIndex = 0;
         }

@@ -44,11 +44,22 @@ namespace MemViewer.Tests
             okno.Wywolaj("LoadFilesFromDiscFM", fisk);
             Assert.True(OknoGlowne.Kontrolka<Button>(okno.Okno, "btnOffZdarzeniaFM").Enabled);
 
-            okno.Odpowiedz<oknoRaportyZdarzen>();
+            // one type, listed under the name the report prints for it
+            string typ = null;
+            okno.Odpowiedz<oknoRaportyZdarzen>(f =>
+            {
+                var typy = OknoGlowne.Kontrolka<ComboBox>(f, "cboTyp");
+                typy.SelectedIndex = 16;
+                typ = (string)typy.SelectedItem;
+            });
             okno.Odpowiedz<oknoPchrSelect>();
             okno.Odpowiedz<oknoRaportMiesieczny>();
             okno.Odpowiedz<oknoSkroty>();
-            Assert.Contains("RAPORT ZDARZEŃ", Raport("btnOffZdarzeniaFM"));
+            string zdarzenia = Raport("btnOffZdarzeniaFM");
+            Assert.Contains("RAPORT ZDARZEŃ", zdarzenia);
+            Assert.StartsWith("16 - ", typ);
+            Assert.Contains(typ.Substring(5), zdarzenia);
+            Assert.DoesNotContain("Fiskalizacja", zdarzenia);
             Assert.Contains("RAPORT FISKALNY DOBOWY", Raport("btnOffDoboweFM"));
             Assert.Contains("ŁĄCZNY RAPORT FISKALNY OKRESOWY", Raport("btnOffSumaryczneFM"));
             Assert.Contains("RAPORT FISKALNY OKRESOWY", Raport("btnOffSzczegoloweFM"));

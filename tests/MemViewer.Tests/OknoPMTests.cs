@@ -119,7 +119,6 @@ namespace MemViewer.Tests
             Assert.Contains("JPKID: 2", linie[nieZweryfikowany - 2]);
             Assert.Single(linie, l => l.Contains("DOKUMENT NIEZWERYFIKOWANY"));
 
-            okno.Na(() => Kontrolka<TabControl>("tabMemoryType").SelectedIndex = 1);
             okno.Na(() => Kontrolka<Button>("btnZapisz").PerformClick());
             Assert.Contains("Błąd podpisu dokumentów w pamięci chronionej" + Environment.NewLine + "Jpkid: 2", okno.Komunikat);
 
