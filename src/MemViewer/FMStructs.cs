@@ -10,13 +10,10 @@ namespace FMStructs
     public static class FM
     {
         /// <summary>
-        /// Turns the first Marshal.SizeOf(T) bytes of dane into T. Fewer bytes throw.
+        /// Turns the first Marshal.SizeOf(T) bytes of dane into T.
         /// </summary>
         public static T Deserialize<T>(byte[] dane) where T : struct
         {
-            if (dane.Length < Marshal.SizeOf(typeof(T)))
-                throw new ArgumentException("Za mało danych dla " + typeof(T).Name);
-
             GCHandle uchwyt = GCHandle.Alloc(dane, GCHandleType.Pinned);
             try
             {

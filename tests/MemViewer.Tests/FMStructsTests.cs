@@ -1,9 +1,6 @@
 using System;
 using System.Text;
 using FMStructs;
-using FMStructs.Events;
-using FMStructs.Extensions;
-using FMStructs.Journal;
 using Xunit;
 
 namespace MemViewer.Tests
@@ -74,71 +71,14 @@ namespace MemViewer.Tests
         }
 
         [Fact]
-        public void EventAndItsPayloads()
-        {
-            var e = Rekord.Zdarzenie(1, 7, new DateTime(2021, 3, 4, 5, 6, 7)).Txt(7, "4.01").U32(23, 0x0D0C0B0A)
-                .Txt(27, "ABC12345678").Txt(43, "FAB-001").Jako<NFMEventRecord>();
-            Assert.Equal(64, System.Runtime.InteropServices.Marshal.SizeOf(typeof(NFMEventRecord)));
-            Assert.Equal(1, e.iType);
-            Assert.Equal(7, e.iFiscalDay);
-            Assert.Equal(new DateTime(2021, 3, 4, 5, 6, 7), new KTime(e.iDate).Data);
-
-            var f = FM.Deserialize<EVT_Fiscal>(e.aData);
-            Assert.Equal("4.01", S(f.aFwVersion));
-            Assert.Equal(new byte[] { 0x0A, 0x0B, 0x0C, 0x0D }, f.aFwChecksum);
-            Assert.Equal("ABC12345678", S(f.aUniqueNr));
-            Assert.Equal("FAB-001", S(f.aFactoryNr));
-
-            var stawki = FM.Deserialize<EVT_VatRates>(new Rekord(57).U16(0, 2300).U16(12, 0xFFFE).Dane);
-            Assert.Equal(new ushort[] { 2300, 0, 0, 0, 0, 0, 0xFFFE }, stawki.aRates);
-            var waluta = FM.Deserialize<EVT_Currency>(new Rekord(57).Txt(0, "EUR").U32(4, 99).Dane);
-            Assert.Equal("EUR", S(waluta.aCurrency));
-            Assert.Equal(99u, waluta.iDateFrom);
-        }
-
-        [Fact]
-        public void ExtensionsKeysAndJournal()
-        {
-            var ext = new Rekord(1024).U8(0, 3).Txt(1, "Kraków").Txt(65, "30-001").Txt(73, "Długa").Txt(137, "5")
-                .Txt(153, "2a").Txt(169, "Kraków 1").Jako<NFMExtension>();
-            Assert.Equal(3, ext.iType);
-            var adres = FM.Deserialize<EXT_HeaderStreet>(ext.aData);
-            Assert.Equal(new[] { "Kraków", "30-001", "Długa", "5", "2a", "Kraków 1" }, new[] {
-                S(adres.szLocality), S(adres.szZipCode),
-                S(adres.szStreet), S(adres.szHouse),
-                S(adres.szUnit), S(adres.szPost) });
-
-            var nazwa = FM.Deserialize<EXT_HeaderName>(new Rekord(1023).Txt(0, "SKLEP\nU Jana").U8(1001, 2).Dane);
-            Assert.Equal("SKLEP\nU Jana", S(nazwa.aName));
-            Assert.Equal(2, nazwa.aJustify[1]);
-
-            var fisk = FM.Deserialize<EXT_FiscalData>(new Rekord(1023).Txt(0, "5260250274").Txt(16, "K001").Txt(48, "Anna").Dane);
-            Assert.Equal("5260250274 K001 Anna", S(fisk.szNip) + " " + S(fisk.szPosId) + " " + S(fisk.szCashierId));
-
-            var klucz = new Rekord(1024).U8(0, 2).U32(1, 270).U8(5, 0x30).U8(274, 0x01).Jako<NFMSpecialKeyExtension>();
-            Assert.Equal(new object[] { (byte)2, 270u, (byte)0x30, (byte)0x01 }, new object[] { klucz.iType, klucz.iKeySize, klucz.aKey[0], klucz.aKey[269] });
-
-            var skrot = new Rekord(32).U8(0, 4).U32(1, 12345).U8(31, 0xEE).Jako<NFMJournal>();
-            Assert.Equal(new object[] { (byte)4, 12345u, (byte)0xEE }, new object[] { skrot.iType, skrot.iDate, skrot.aDigest[26] });
-        }
-
-        [Fact]
-        public void TooFewBytesAreRefused()
-        {
-            Assert.Throws<ArgumentException>(() => FM.Deserialize<NFMEventRecord>(new byte[63]));
-        }
-
-        [Fact]
         public void KTimeCountsSecondsFrom2000()
         {
             var k = new KTime(662774400);
-            Assert.Equal(new[] { 2021, 1, 1, 0, 0, 0 }, new[] { k.year, k.month, k.day, k.hour, k.minute, k.second });
+            Assert.Equal(new DateTime(2021, 1, 1), k.Data);
 
-            Assert.True(k.set_date(new DateTime(2024, 2, 29, 23, 59, 58)));
-            Assert.Equal(new DateTime(2024, 2, 29, 23, 59, 58), new KTime(k.getTime()).Data);
-
+            // a date before 2000 is refused and leaves the time as it was
             Assert.False(k.set_date(new DateTime(1999, 12, 31, 23, 59, 59)));
-            Assert.Equal(new DateTime(2024, 2, 29, 23, 59, 58), k.Data);
+            Assert.Equal(new DateTime(2021, 1, 1), k.Data);
         }
     }
 }

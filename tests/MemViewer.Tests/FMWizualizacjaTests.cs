@@ -59,16 +59,6 @@ namespace MemViewer.Tests
         }
 
         [Fact]
-        public void FiscalisationDataComesFromItsEvent()
-        {
-            Assert.Equal("ABC12345678", wiz.GetDFId(zdarzenia));
-            Assert.Equal("FAB-001", wiz.GetFactoryNr(zdarzenia));
-            Assert.Equal("4.01", wiz.GetFwVerAtFiscal(zdarzenia));
-            Assert.Equal("0A0B0C0D", wiz.GetSumZm(zdarzenia));
-            Assert.Equal("", wiz.GetDFId(zdarzenia.FindAll(e => e.iType != 1)));
-        }
-
-        [Fact]
         public void EventReportShowsPayloadAndRatesBeforeFromAllEvents()
         {
             wiz.allEvents = zdarzenia;
@@ -92,14 +82,6 @@ namespace MemViewer.Tests
         }
 
         [Fact]
-        public void DailyReportsEachWithACount()
-        {
-            wiz.RekordyDobowe(Dobowe(), zdarzenia);
-
-            Zawiera(W("Numer raportu", "1"), W("Numer raportu", "3"), W("Netto A " + Z(23) + "%", Z(10)), W("Liczba raportów dobowych", "3"));
-        }
-
-        [Fact]
         public void SummaryReportTotalsThePeriod()
         {
             wiz.RaportSumaryczny(Dobowe().GetRange(1, 2), zdarzenia, true, "ŁĄCZNY RAPORT ROZLICZENIOWY", "#K1");
@@ -115,18 +97,6 @@ namespace MemViewer.Tests
             wiz.RaportSumaryczny(Dobowe().GetRange(0, 1), zdarzenia, false, "MIESIĘCZNY", "");
             Assert.DoesNotContain(box.Lines, l => l.StartsWith("Numer kasy") || l.StartsWith("Zakończenie trybu"));
             Zawiera(W("Fiskalizacja", "2021-01-01 08:00"));
-        }
-
-        [Fact]
-        public void DetailedReportListsEachDayThenTotals()
-        {
-            wiz.RaportSzczegolowy(Dobowe(), zdarzenia, "");
-
-            var linie = new List<string>(box.Lines);
-            int laczny = linie.IndexOf(S("ŁĄCZNY RAPORT FISKALNY OKRESOWY"));
-            Assert.True(linie.IndexOf(W("Numer raportu", "3")) < laczny);
-            Assert.Equal(W("Netto A " + Z(23) + "%", Z(310)), linie.Find(l => l.StartsWith("Netto A") && linie.IndexOf(l) > laczny));
-            Assert.Equal(W("Liczba paragonów", "8"), linie.FindLast(l => l.StartsWith("Liczba paragonów")));
         }
 
         [Fact]

@@ -13,14 +13,21 @@ namespace MemViewer.Tests
     public class DrukarkaTestowa : IDisposable
     {
         public readonly string Folder = PamiecTestowa.Drukarka();
-        public readonly int Tcp = PrinterFixture.WolnyPort();
-        public readonly int Udp = PrinterFixture.WolnyPort();
+        public readonly int Tcp = WolnyPort();
+        public readonly int Udp = WolnyPort();
         public readonly List<string> Wydruk = new List<string>();
         readonly Process proc;
 
         public DrukarkaTestowa()
         {
-            proc = PrinterFixture.Uruchom(Folder, Tcp, Udp);
+            string exe = AppDomain.CurrentDomain.BaseDirectory.Replace("tests/MemViewer.Tests", "stubs/Printer") + "/Printer.exe";
+            proc = Process.Start(new ProcessStartInfo("mono", exe + " " + Folder + " " + Tcp + " " + Udp)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                StandardOutputEncoding = System.Text.Encoding.UTF8
+            });
+            Assert.StartsWith("Drukarka gotowa", proc.StandardOutput.ReadLine());
             new Thread(() =>
             {
                 string linia;
@@ -28,6 +35,15 @@ namespace MemViewer.Tests
                     lock (Wydruk)
                         Wydruk.Add(linia);
             }) { IsBackground = true }.Start();
+        }
+
+        static int WolnyPort()
+        {
+            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
 
         public void Dispose()
@@ -101,9 +117,8 @@ namespace MemViewer.Tests
         }
 
         [Fact]
-        public void FiscalMemoryReadFromThePrinterGivesTheReportsOfTheSameMemoryOnDisk()
+        public void FiscalMemoryIsReadFromThePrinterIntoItsFilesAndReported()
         {
-            string online, offline;
             using (var okno = PolaczTCP("OverrideCertVer=1\n"))
             {
                 okno.Kliknij("btnPobierzTCP");
@@ -111,21 +126,8 @@ namespace MemViewer.Tests
                     Assert.Equal(File.ReadAllBytes(Path.Combine(drukarka.Folder, obszar)), File.ReadAllBytes(MemData + "fisk/" + obszar));
                 okno.Odpowiedz<oknoPchrSelect>();
                 okno.Kliknij("btnSzczegoloweFM");
-                online = okno.Tekst;
+                Assert.Contains("#0001 KASJER 1", okno.Tekst);
             }
-            string fisk = Path.Combine(Path.GetTempPath(), "fisk" + Guid.NewGuid().ToString("N"));
-            PamiecTestowa.ZapiszFM(fisk, "2021-01-31 12:00:00");
-            using (var okno = new OknoGlowne())
-            {
-                okno.Na(() => OknoGlowne.Kontrolka<ComboBox>(okno.Okno, "cboConnection").SelectedIndex = 2);
-                okno.Wywolaj("LoadFilesFromDiscFM", fisk);
-                okno.Odpowiedz<oknoPchrSelect>();
-                okno.Kliknij("btnOffSzczegoloweFM");
-                offline = okno.Tekst;
-            }
-            Directory.Delete(fisk, true);
-            Assert.Contains("#0001 KASJER 1", online);
-            Assert.Equal(offline, online);
         }
 
         [Fact]

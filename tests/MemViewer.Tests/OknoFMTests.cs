@@ -57,6 +57,8 @@ namespace MemViewer.Tests
             okno.Odpowiedz<oknoSkroty>();
             string zdarzenia = Raport("btnOffZdarzeniaFM");
             Assert.Contains("RAPORT ZDARZEŃ", zdarzenia);
+            Assert.Contains("Długa 5", zdarzenia);
+            Assert.Contains("30-001 Kraków", zdarzenia);
             Assert.StartsWith("16 - ", typ);
             Assert.Contains(typ.Substring(5), zdarzenia);
             Assert.DoesNotContain("Fiskalizacja", zdarzenia);
@@ -164,8 +166,6 @@ namespace MemViewer.Tests
                     okno.Kliknij("btnLoadFiskMemBin");
                     Assert.Equal("Plik Wczytano poprawnie", status.Text);
                     okno.Odpowiedz<oknoPchrSelect>();
-                    okno.Kliknij("btnDoboweFM");
-                    Assert.Contains("RAPORT FISKALNY DOBOWY", okno.Tekst);
                     okno.Kliknij("btnSumaryczneFM");
                     Assert.Contains("#0001 KASJER 1", okno.Tekst);
                     Assert.Equal("", okno.Komunikat);

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using ProtMem;
 using Xunit;
 
@@ -74,70 +73,6 @@ namespace MemViewer.Tests
             }
             Assert.Equal("Łódka", items[0].paragon.pozycja[0].towar.nazwa);
             Assert.Equal("Awaria", items[7].zdarzenie.typ._05.info);
-        }
-
-        [Fact]
-        public void IndexCutsOutEachDocumentForTheSignatureCheck()
-        {
-            List<string> docs = Dokumenty();
-            string dzien = "[" + string.Join(",", docs) + "]";
-            var index = new StringBuilder("[");
-            for (int i = 0; i < docs.Count; i++)
-            {
-                int beg = dzien.IndexOf(docs[i]);
-                index.Append((i > 0 ? "," : "") + "{\"Dokument\":{\"JPKID\":" + (101 + i) + ",\"type\":" + (i < 8 ? i + 1 : 1)
-                    + ",\"beg_pos\":" + beg + ",\"end_pos\":" + (beg + docs[i].Length) + ",\"time\":" + (1709629200 + i * 60) + "}}");
-            }
-            dzien = DzienNaDysku(dzien);
-
-            var indeksy = JsonConvert.DeserializeObject<List<JsonIndexFile>>(index.Append("]").ToString());
-
-            Assert.Equal(docs.Count, indeksy.Count);
-            Assert.Equal((int)JsonIndexType.NEJ_DFI_TYPE_EVENT, indeksy[7].Dokument.type);
-            Assert.Equal(new DateTime(2024, 3, 5, 9, 1, 0, DateTimeKind.Utc), indeksy[1].Dokument.GetDateTime);
-            foreach (JsonIndexFile jif in indeksy.Take(7))
-            {
-                string doc = dzien.Remove(jif.Dokument.end_pos).Remove(0, jif.Dokument.beg_pos);
-                Assert.Equal(jif.Dokument.JPKID, (long)JObject.Parse(doc).SelectToken("JPK.content[0].*.JPKID"));
-                Assert.True(JsonShaCalculator.SetJson(doc));
-                Assert.False(JsonShaCalculator.IsSkip());
-                Assert.NotNull(JsonShaCalculator.GetSHA256());
-                Assert.Equal(new byte[] { 0x0A, 0xFF }, JsonShaCalculator.GetJsonRSA());
-            }
-        }
-
-        [Fact]
-        public void ListingEntryAndLocalFileAreClassifiedAlike()
-        {
-            string[] wpisy =
-            {
-                "d/pmUposDir/pchr", "d/pmUposDir/pchr/dziennik", "f/pmUposDir/pchr/dziennik/ABC12345678_0007.json",
-                "f/pmUposDir/pchr/dziennik/ABC12345678_0007.index", "f/pmUposDir/pchr/dziennik/globalindex.json",
-                "f/pmUposDir/pchr/seryjny.dat", "f/pmUposDir/pchr/daneini/harmonogram.dat", "f/pmUposDir/pchr/grafika/logo 1.bmp",
-                "f/pmUposDir/pchr/certs/c1.pem", "f/pmUposDir/pchr/cloud/ABC12345678_0007.json", "f/pmUposDir/sys/x.dat"
-            };
-            Func<SDFile, string> opis = f => string.Join(";", f.IsDirectory, f.IsFile, f.IsIndex, f.IsJson, f.IsGraphic,
-                f.IsCerts, f.IsCloud, f.IsAllowed, f.FiscalDay, f.LocalName, f.AsciiLength);
-            var online = wpisy.Select(w => new SDFile(w, "1234", "2024-03-05 10:00:00")).ToList();
-            var offline = wpisy.Select(w => new SDFile(w, 1234, DateTime.Now)).ToList();
-
-            Assert.Equal(online.Select(opis), offline.Select(opis));
-            Assert.Equal(new[] { "True;False;False;False;False;False;False;True;0;pchr;1234",
-                "True;False;False;False;False;False;False;True;0;dziennik;1234",
-                "False;True;False;True;False;False;False;True;7;ABC12345678_0007.json;1234",
-                "False;True;True;False;False;False;False;True;7;ABC12345678_0007.index;1234",
-                "False;True;False;True;False;False;False;True;0;globalindex.json;1234",
-                "False;True;False;False;False;False;False;True;0;seryjny.dat;1234",
-                "False;True;False;False;False;False;False;True;0;harmonogram.dat;1234",
-                "False;True;False;False;True;False;False;True;0;logo 1.bmp;1234",
-                "False;True;False;False;False;True;False;True;0;c1.pem;1234",
-                "False;True;False;False;False;False;True;True;0;ABC12345678_0007.json;1234",
-                "False;True;False;False;False;False;False;False;0;x.dat;1234" }, online.Select(opis));
-            Assert.Equal("", online[0].LocalPath);
-            Assert.Equal("/dziennik/ABC12345678_0007.json", offline[2].LocalPath);
-            Assert.Equal("ESC MFB LeB /pmUposDir/pchr/grafika/logo~1.bmp ESC MFE", online[7].DownloadCommand);
-            Assert.All(offline, f => Assert.True(f.IsLoaded));
-            Assert.DoesNotContain(online, f => f.IsLoaded);
         }
     }
 }

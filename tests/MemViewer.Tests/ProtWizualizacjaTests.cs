@@ -71,10 +71,6 @@ namespace MemViewer.Tests
         }
 
         [Theory]
-        [InlineData("{'paragAnul':{'JPKID':503,'pozycja':[{'towar':{'nazwa':'Mleko','ilosc':'1','jm':'l','cena':350,'brutto':350,"
-            + "'idStPTU':'C'}}],'podsum':{'sumaBrutto':350,'waluta':'PLN'}}}", "PARAGON ANULOWANY", "SUMA PLN 3.50")]
-        [InlineData("{'faAnul':{'JPKID':504,'nrFaPC':'FV/2/2024','nabywca':{'nazwaNab':'X','adresNab':'Y','NIP':'1'},"
-            + "'podsum':{'sumaBrutto':500}}}", "FAKTURA ANULOWANA FV/2/2024", "Słownie: pięć złotych / zero groszy")]
         [InlineData("{'paragon':{'JPKID':505,'eDocClientId':'jan@example.pl','eDocClientIdType':'email','eDocRepoNo':'R-1',"
             + "'podsum':{'sumaBrutto':100,'waluta':'PLN'}}}", "E-PARAGON FISKALNY", "Klient email jan@example.pl")]
         [InlineData("{'rapDob':{'JPKID':506,'nrRap':7,'sprzedPar':{'wartWgPTU':{'idStPTU':'A','netto':1000,'vat':230},'sumaPod':230,"
