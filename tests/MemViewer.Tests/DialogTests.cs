@@ -6,11 +6,6 @@ namespace MemViewer.Tests
 {
     public class DialogTests
     {
-        static T Kontrolka<T>(Form f, string nazwa) where T : Control
-        {
-            return (T)f.Controls.Find(nazwa, true)[0];
-        }
-
         [Fact]
         public void WydrukRefusesBadNumbersOnlyWhenRequired()
         {
@@ -19,20 +14,20 @@ namespace MemViewer.Tests
 
             f.NrRequired = true;
             Assert.Equal("Błędny numer doby", f.Sprawdz());
-            Kontrolka<TextBox>(f, "txtNrDoby").Text = "12";
+            OknoGlowne.Kontrolka<TextBox>(f, "txtNrDoby").Text = "12";
             Assert.Equal("Błędny numer początkowy", f.Sprawdz());
-            Kontrolka<TextBox>(f, "txtNrStart").Text = "0";
+            OknoGlowne.Kontrolka<TextBox>(f, "txtNrStart").Text = "0";
             Assert.Equal("Błędny numer początkowy", f.Sprawdz());
-            Kontrolka<TextBox>(f, "txtNrStart").Text = "5";
+            OknoGlowne.Kontrolka<TextBox>(f, "txtNrStart").Text = "5";
             Assert.Equal("", f.Sprawdz());
-            Kontrolka<TextBox>(f, "txtNrKoniec").Text = "4";
+            OknoGlowne.Kontrolka<TextBox>(f, "txtNrKoniec").Text = "4";
             Assert.Equal("Błędny numer końcowy", f.Sprawdz());
-            Kontrolka<TextBox>(f, "txtNrKoniec").Text = "9";
+            OknoGlowne.Kontrolka<TextBox>(f, "txtNrKoniec").Text = "9";
             Assert.Equal("", f.Sprawdz());
 
             // A hidden field is not checked.
             f.DobaVisible = false;
-            Kontrolka<TextBox>(f, "txtNrDoby").Text = "";
+            OknoGlowne.Kontrolka<TextBox>(f, "txtNrDoby").Text = "";
             Assert.Equal("", f.Sprawdz());
         }
     }
