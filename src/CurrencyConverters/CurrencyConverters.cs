@@ -71,10 +71,10 @@ namespace CurrencyConverters
 
             StringBuilder result = new StringBuilder();
 
-            // Round to 2 decimal places and split into integer and decimal parts
+            // Round to 2 decimal places and split into integer and decimal parts, so that a
+            // fraction of .995 or more carries over into the integer part.
+            amount = Math.Round(amount, 2);
             long integerPart = (long)Math.Floor(amount);
-            // The fraction is rounded to whole cents. A fraction of .995 or more gives 100, which
-            // is then written as "sto" cents instead of carrying over into the integer part.
             int decimalPart = (int)Math.Round((amount - integerPart) * 100);
 
             // Convert integer part

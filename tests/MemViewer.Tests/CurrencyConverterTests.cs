@@ -20,6 +20,7 @@ namespace MemViewer.Tests
             Assert.Equal("jeden euro / dwa centy", 1.02m.ToPolishWords(PolishCurrencyConverter.CurrencyType.EUR));
             Assert.Equal("zero złotych / zero groszy", PolishCurrencyConverter.ConvertToWords(0m));
             Assert.Equal("jeden tysiąc dwadzieścia dwa złote / zero groszy", PolishCurrencyConverter.ConvertToWords(1022m));
+            Assert.Equal("dwa złote / zero groszy", PolishCurrencyConverter.ConvertToWords(1.999m));
         }
 
         [Fact]
