@@ -193,6 +193,9 @@ namespace MemViewer
             value = AskForFilesPCHR ? "1" : "0";
             saveValue += configLine("AskForFilesPCHR", value);
 
+            value = OverrideCertVer ? "1" : "0";
+            saveValue += configLine("OverrideCertVer", value);
+
             try
             {
                 File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "config", saveValue);

@@ -116,7 +116,7 @@ namespace MemViewer.Tests
         [Fact]
         public void ConfigIsReadAtStartAndWrittenOnClose()
         {
-            using (var okno = new OknoGlowne("ConnectionType=ETH\nConnectionName=10.0.0.7 ; komentarz\nBaud=57600\nAskForFilesPCHR=0\n"))
+            using (var okno = new OknoGlowne("ConnectionType=ETH\nConnectionName=10.0.0.7 ; komentarz\nBaud=57600\nAskForFilesPCHR=0\nOverrideCertVer=1\n"))
             {
                 okno.Na(() =>
                 {
@@ -131,6 +131,7 @@ namespace MemViewer.Tests
             Assert.Contains("ConnectionType=ETH; RS/ETH connection type", config);
             Assert.Contains("ConnectionName=127.0.0.1; COM/IP ", config);
             Assert.Contains("AskForFilesPCHR=0", config);
+            Assert.Contains("OverrideCertVer=1", config);
         }
 
         [Fact]
