@@ -404,11 +404,10 @@ namespace MemViewer
 				fmPokaz.extensions = GetListExtension;
 				fmPokaz.keyExtensions = this.GetListKeyExtension;
 
-				// This takes the character just before the first '.' in the firmware version. If
-				// there is no '.', IndexOf returns -1, the index becomes -2, and the exception is
-				// not caught here.
+				// This takes the character just before the first '.' in the firmware version; a
+				// version with no character there names no type.
 				var length = fmPokaz.fwVerAtFiscal.IndexOf('.');
-				var version_codename = fmPokaz.fwVerAtFiscal[length - 1];
+				var version_codename = length > 0 ? fmPokaz.fwVerAtFiscal[length - 1] : ' ';
 				if (version_codename == '4')
 				{
 					KTime.setPrinterType("V2");

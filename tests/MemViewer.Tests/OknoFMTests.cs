@@ -71,6 +71,11 @@ namespace MemViewer.Tests
             Assert.Contains("ŁĄCZNY RAPORT FISKALNY MIESIECZNY", ZMenu("btnOffMiesiecznyFM", 1));
             Assert.Contains("SKRÓTY DOKUMENTÓW SPRZEDAŻY", Raport("btnOffSkrotyFM"));
             Assert.Equal("", okno.Komunikat);
+
+            // a firmware version with no '.' names no printer type, and the memory loads as well
+            PamiecTestowa.ZapiszFM(fisk + "/bez", "2021-01-31 12:00:00", "401");
+            okno.Wywolaj("LoadFilesFromDiscFM", fisk + "/bez");
+            Assert.True(OknoGlowne.Kontrolka<Button>(okno.Okno, "btnOffZdarzeniaFM").Enabled);
         }
 
         [Fact]

@@ -24,7 +24,7 @@ namespace MemViewer.Tests
         public static readonly string[] Obszary = { "daily.bin", "events.bin", "extensions.bin", "ejEntry.bin", "keyData.bin" };
 
         /// <summary>The area files; with printerId.bin when a dump time is given.</summary>
-        public static void ZapiszFM(string folder, string czasZrzutu = null)
+        public static void ZapiszFM(string folder, string czasZrzutu = null, string wersja = "4.01")
         {
             Directory.CreateDirectory(folder);
             var pliki = new List<byte[]>
@@ -32,7 +32,7 @@ namespace MemViewer.Tests
                 Zlacz(Rekord.DobowyRekord(1, new DateTime(2021, 1, 1, 22, 0, 0), 10000, 2200, 3).Dane,
                     Rekord.DobowyRekord(2, new DateTime(2021, 1, 2, 22, 0, 0), 20000, 4600, 4).Dane,
                     Rekord.DobowyRekord(3, new DateTime(2021, 1, 3, 19, 0, 0), 1000, 230, 1).Dane),
-                Zlacz(Rekord.Zdarzenie(1, 1, new DateTime(2021, 1, 1, 8, 0, 0)).Txt(7, "4.01")
+                Zlacz(Rekord.Zdarzenie(1, 1, new DateTime(2021, 1, 1, 8, 0, 0)).Txt(7, wersja)
                         .U32(23, 0x0D0C0B0A).Txt(27, Numer).Txt(43, "FAB-001").Dane,
                     Rekord.Zdarzenie(7, 1, new DateTime(2021, 1, 1, 8, 1, 0)).U16(7, 2300).U16(9, 800).Dane,
                     Rekord.Zdarzenie(16, 3, new DateTime(2021, 1, 3, 20, 0, 0)).Dane),
