@@ -22,10 +22,7 @@ namespace MemViewer
 
         public int DayNo { get; set; }
 
-        /// <summary>
-        /// This field has no single-or-array converter. A lone JSON object here fails
-        /// deserialization instead of being wrapped in a list.
-        /// </summary>
+        [JsonConverter(typeof(SingleOrArrayConverter<TPozycja>))]
         public List<TPozycja> pozycja { get; set; }
 
         [JsonConverter(typeof(SingleOrArrayConverter<TPtuList_items>))]

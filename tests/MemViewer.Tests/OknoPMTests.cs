@@ -67,6 +67,7 @@ namespace MemViewer.Tests
             Assert.Contains("Kawa", okno.Tekst);
             Assert.Contains("FAKTURA FV/1/2024", Widok("btnOffFakturaPM"));
             Assert.Contains("PARAGON ANULOWANY", Widok("btnOffParagonAnulPM"));
+            Assert.Contains("Mleko", okno.Tekst);
             Assert.Contains("FAKTURA ANULOWANA", Widok("btnOffFakturaAnulPM"));
             Assert.Contains("NIEFISKALNY", Widok("btnOffNiefiskPM"));
 

@@ -68,8 +68,8 @@ namespace MemViewer.Tests
             new object[] { "faktura", 3, 3, "\"nrDok\":3,\"nrFaPC\":\"FV/1/2024\",\"zakSprzed\":\"2024-03-05T11:00:00Z\",\"nabywca\":{\"nazwaNab\":\"Firma\","
                 + "\"adresNab\":\"Warszawa\",\"NIP\":\"5260001234\"},\"towar\":{\"nazwa\":\"Usługa\",\"ilosc\":\"1\",\"jm\":\"h\",\"brutto\":12300,"
                 + "\"idStPTU\":\"A\"},\"podsum\":{\"sumaBrutto\":12300},\"waluta\":\"PLN\"" },
-            new object[] { "paragAnul", 4, 2, "\"nrDok\":4,\"zakSprzed\":\"2024-03-05T12:00:00Z\",\"pozycja\":[{\"towar\":{\"nazwa\":\"Mleko\",\"ilosc\":\"1\","
-                + "\"jm\":\"l\",\"cena\":350,\"brutto\":350,\"idStPTU\":\"C\"}}],\"podsum\":{\"sumaBrutto\":350,\"waluta\":\"PLN\"}" },
+            new object[] { "paragAnul", 4, 2, "\"nrDok\":4,\"zakSprzed\":\"2024-03-05T12:00:00Z\",\"pozycja\":{\"towar\":{\"nazwa\":\"Mleko\",\"ilosc\":\"1\","
+                + "\"jm\":\"l\",\"cena\":350,\"brutto\":350,\"idStPTU\":\"C\"}},\"podsum\":{\"sumaBrutto\":350,\"waluta\":\"PLN\"}" },
             new object[] { "faAnul", 5, 4, "\"nrDok\":5,\"nrFaPC\":\"FV/2/2024\",\"zakSprzed\":\"2024-03-05T13:00:00Z\",\"nabywca\":{\"nazwaNab\":\"X\","
                 + "\"adresNab\":\"Y\",\"NIP\":\"1\"},\"podsum\":{\"sumaBrutto\":500}" },
             new object[] { "wydrNiefisk", 6, 7, "\"nrDok\":6,\"zak\":\"2024-03-05T14:00:00Z\",\"zawart\":{\"tekst\":\"Bon\"}" },
