@@ -42,6 +42,16 @@ namespace MemViewer.Tests
             signature[10] ^= 1;
             Assert.False(certificates.VerifySignatureRSA(sha, signature, cert));
             Assert.False(certificates.VerifySignatureRSA(sha, signature));
+
+            // historic keys: the key that matched is found again after duplicates are removed
+            signature[10] ^= 1;
+            byte[] other = TestCertificate(new RSACryptoServiceProvider(2048), "Other");
+            Assert.True(certificates.AddHistoricKeyFromCertificate(other));
+            Assert.True(certificates.AddHistoricKeyFromCertificate(other));
+            Assert.True(certificates.AddHistoricKeyFromCertificate(cert));
+            Assert.True(certificates.VerifyRSAHistoric(sha, signature));
+            certificates.RemoveHistoricDupicates();
+            Assert.True(certificates.VerifyRSAHistoric(sha, signature));
         }
 
         [Fact]

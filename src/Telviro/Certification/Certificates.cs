@@ -267,14 +267,15 @@ namespace Telviro.Certification
 			foreach (RSACryptoServiceProvider hKey in historicKeys)
 			{
 				// Duplicates are found by comparing exported public key strings; the first
-				// occurrence is kept, and insertion order is preserved. The list is replaced, so
-				// lastHistoric may then point at a different key or past the end.
+				// occurrence is kept, and insertion order is preserved.
 				if (noDupicates.Exists(key => key.PublicKeyString() == hKey.PublicKeyString()) == false)
 				{
 					noDupicates.Add(hKey);
 				}
 			}
 			historicKeys = noDupicates;
+			// The list is replaced, so the key that matched last is looked up again.
+			lastHistoric = -1;
 		}
 
 		/// <summary>
