@@ -446,12 +446,12 @@ namespace MemViewer
                 {
                     if(day.paragon != null)
                         if (day.paragon.pozycja != null)
-                            if (day.paragon.pozycja.Where(st => st.towar != null).ToList().Exists(st => st.towar.idStPTU.ToUpperInvariant() == idStawki))
+                            if (day.paragon.pozycja.Where(st => st.towar != null && st.towar.idStPTU != null).ToList().Exists(st => st.towar.idStPTU.ToUpperInvariant() == idStawki))
                                 tempContent.Add(day);
 
                     if (day.paragAnul != null)
                         if(day.paragAnul.pozycja != null)
-                            if (day.paragAnul.pozycja.Where(st => st.towar != null).ToList().Exists(st => st.towar.idStPTU.ToUpperInvariant() == idStawki))
+                            if (day.paragAnul.pozycja.Where(st => st.towar != null && st.towar.idStPTU != null).ToList().Exists(st => st.towar.idStPTU.ToUpperInvariant() == idStawki))
                                 tempContent.Add(day);
 
                     if (day.faktura != null)

@@ -9,13 +9,14 @@ namespace MemViewer.Tests
     public class SwitchDataByTests
     {
         // Receipts 1..4 with JPKIDs 101..104, closed on March 1..4 (DATALOCAL left empty on the
-        // last one, so DATA is used); receipt 2 sells rate B "Chleb" to NIP 111, the rest rate A "Mleko".
+        // last one, so DATA is used); receipt 2 sells rate B "Chleb" to NIP 111, the rest "Mleko" at
+        // rate A, the last one with no rate id.
         static List<jpkContent> Paragony()
         {
             var list = new List<jpkContent>();
             for (int i = 1; i <= 4; i++)
             {
-                var towar = new TParagonTowar { nazwa = i == 2 ? "Chleb żytni" : "Mleko", idStPTU = i == 2 ? "b" : "A" };
+                var towar = new TParagonTowar { nazwa = i == 2 ? "Chleb żytni" : "Mleko", idStPTU = i == 2 ? "b" : i == 4 ? null : "A" };
                 list.Add(new jpkContent
                 {
                     JPKID = 100 + i,
