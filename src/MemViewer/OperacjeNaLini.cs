@@ -405,6 +405,9 @@ namespace MemViewer
                 if (sub)
                     printerLine += "\\*0";
 
+                if (n != 1 || m != 1)
+                    printerLine += "\\M1";
+
                 result.Add(printerLine);
                 // Skips the line-break character between this row and the next.
                 c++;
@@ -872,7 +875,7 @@ namespace MemViewer
                 html.Substring(tIndex))
                 .Trim();
 
-            int alignIndex = html.IndexOf("text-align");
+            int alignIndex = html.IndexOf("text-align", 0, tIndex);
             if (alignIndex != -1)
             {
                 alignIndex += "text-align".Length;

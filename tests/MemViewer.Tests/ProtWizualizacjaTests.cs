@@ -76,7 +76,8 @@ namespace MemViewer.Tests
         [InlineData("{'rapDob':{'JPKID':506,'nrRap':7,'sprzedPar':{'wartWgPTU':{'idStPTU':'A','netto':1000,'vat':230},'sumaPod':230,"
             + "'sumaBrutto':1230},'podatekNal':230,'sprzedBrutto':1230,'waluta':'PLN'}}", "RAPORT DOBOWY FISKALNY", "PTU A netto 10.00 VAT 2.30")]
         [InlineData("{'rapFisk':{'JPKID':507,'model':'M88','katKasy':['A','B']}}", "RAPORT FISKALIZACJI", "Kategoria kasy A, B")]
-        [InlineData("{'wydrNiefisk':{'JPKID':508,'zawart':{'tekst':'<p style=\"text-align:center\">Bon</p>','kodGraficzny':'QR1'}}}",
+        [InlineData("{'wydrNiefisk':{'JPKID':508,'zawart':{'tekst':['<p style=\"text-align:center\">Bon</p>',"
+            + "'<p><b style=\"text-align:right\">Stopka</b></p>'],'kodGraficzny':'QR1'}}}",
             "NIEFISKALNY", "Kod graficzny: QR1")]
         [InlineData("{'zdarzenie':{'JPKID':509,'nrRapDob':7,'typ':{'18':{'info':'Zmiana adresu','adresZm':{'ulica':'Polna'}}}}}",
             "ZDARZENIE 18", "ulica: Polna")]
@@ -117,6 +118,13 @@ namespace MemViewer.Tests
             Assert.Equal("590~123", kod.Substring(kod.IndexOf(':') + 2).Trim());
             string grafika = printer.Single(l => l.Contains("pmUpos"));
             Assert.Equal("/pmUposDir/pchr/grafika/logo.bmp", grafika.Substring(grafika.IndexOf('/')).Trim() + ".bmp");
+
+            // a magnified row ends back at the normal size, as the next row starts from it
+            box.Clear();
+            var op = new OperacjeNaLini(box);
+            op.Line("DUZY", true, 24f);
+            op.Line("maly");
+            Assert.Equal(new[] { "\\B1\\M2DUZY\\B0\\M1", "maly" }, op.ConvertRichTextBoxToPrinterLines().Take(2));
         }
     }
 }
