@@ -112,7 +112,7 @@ namespace Simple_Tool
             // btnOK2
             // 
             this.btnOK2.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.btnOK2.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnOK2.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnOK2.Location = new System.Drawing.Point(294, 234);
             this.btnOK2.Name = "btnOK2";
             this.btnOK2.Size = new System.Drawing.Size(122, 23);

@@ -145,8 +145,9 @@ namespace Simple_Tool
 
         private void oknoScanLan_Load(object sender, EventArgs e)
         {
-            // Scans as soon as the dialog opens, so set UdpPort before showing it.
-            btnScan.PerformClick();
+            // Scans as soon as the dialog opens, so set UdpPort before showing it. The handler is
+            // called directly, as the button cannot take a click before the dialog is visible.
+            btnScan_Click(btnScan, EventArgs.Empty);
         }
 
         private void btnDebug_Click(object sender, EventArgs e)

@@ -104,6 +104,9 @@ namespace MemViewer.Tests
                 {
                     f.UdpPort = drukarka.Udp.ToString();
                     f.TcpPort = drukarka.Tcp.ToString();
+                    // OK with no printer found leaves the dialog open for another scan
+                    OknoGlowne.Kontrolka<Button>(f, "btnOK2").PerformClick();
+                    Assert.Equal(DialogResult.None, f.DialogResult);
                     OknoGlowne.Kontrolka<Button>(f, "btnScan").PerformClick();
                     var siatka = OknoGlowne.Kontrolka<DataGridView>(f, "dgvDrukarki");
                     siatka.CurrentCell = siatka.Rows[0].Cells[0];
