@@ -244,8 +244,9 @@ namespace MemViewer
             try
             {
                 // The local files belong to a different printer, so they are removed. The caller
-                // then treats the copy as absent.
-                Directory.Delete(AppDomain.CurrentDomain.BaseDirectory + subpathProt, true); // skasuj lokalne pliki bo nie pasuja na drukarce
+                // then treats the copy as absent, and downloads into the directories made above.
+                foreach (string plik in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory + subpathProt, "*", SearchOption.AllDirectories))
+                    File.Delete(plik); // skasuj lokalne pliki bo nie pasuja na drukarce
             }
             catch (Exception ex)
             {

@@ -179,6 +179,26 @@ namespace MemViewer.Tests
                 okno.Wybierz("cmsWysylki", 0);
                 Assert.Contains("Pliki już zrzucone", okno.Komunikat);
             }
+
+            // a local copy of another printer is removed, wherever the program was started from
+            File.WriteAllText(MemData + "0001/pchr/seryjny.dat", "INNY");
+            File.WriteAllText(MemData + "0001/pchr/obcy.dat", "");
+            string katalog = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            try
+            {
+                using (var okno = PolaczTCP("OverrideCertVer=1\nAskForFilesPCHR=1\n"))
+                {
+                    okno.Na(() => OknoGlowne.Kontrolka<TabControl>(okno.Okno, "tabMemoryType").SelectedIndex = 1);
+                    okno.Kliknij("btnPobierzTCP");
+                }
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(katalog);
+            }
+            Assert.False(File.Exists(MemData + "0001/pchr/obcy.dat"));
+            Assert.Equal(PamiecTestowa.Numer, File.ReadAllText(MemData + "0001/pchr/seryjny.dat"));
         }
 
         [Fact]
