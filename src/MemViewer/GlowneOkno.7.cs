@@ -280,7 +280,8 @@ namespace MemViewer
             {
                 List<long> jpkids = new List<long>();
                 // Documents in JpkidFailedRSACheck are collected into msg, and the rest into
-                // jpkids.
+                // jpkids. The printout is the whole output, so a search that shows a badly signed
+                // document is not printed; msg lists those documents instead.
                 if (protPokaz.enounteredRSAError)
                 {
                     string msg = "Błędnie podpisane dokumenty" + Environment.NewLine;
@@ -295,6 +296,8 @@ namespace MemViewer
                             jpkids.Add(i);
                         }
                     }
+                    UIThreadMsg(msg);
+                    return;
                 }
                 // Printing needs at least one document from the current search.
                 if (CurrentJpkID.Count > 0)

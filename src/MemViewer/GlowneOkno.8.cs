@@ -192,6 +192,9 @@ namespace MemViewer
                                     }
                                     catch
                                     {
+                                        // A hash that could not be recovered is not shown.
+                                        HashFromRSA = null;
+                                        SetStatusLabel("Błąd weryfikacji podpisu");
                                     }
                                     
                                 }
@@ -269,10 +272,9 @@ namespace MemViewer
                         }
                     }
 
-                    // These defaults start as 32 zero bytes; they are displayed unchanged if
-                    // verification never assigns them.
-                    byte[] calcHash = new byte[32];
-                    byte[] rsaHash = new byte[32];
+                    // A hash that verification never assigns is not displayed.
+                    byte[] calcHash = null;
+                    byte[] rsaHash = null;
 
                     if (indeksy.Count > 0)
                     {

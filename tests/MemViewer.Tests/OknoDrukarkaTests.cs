@@ -152,7 +152,24 @@ namespace MemViewer.Tests
                 Assert.Contains("Chleb", okno.Tekst);
                 Assert.Contains("Kawa", okno.Tekst);
                 Assert.Contains("DOKUMENT NIEZWERYFIKOWANY", okno.Tekst);
+                okno.Kliknij("btnWydrukPM");
+                Assert.Contains("Błędnie podpisane dokumenty" + Environment.NewLine + "Jpkid: 1" + Environment.NewLine + "Jpkid: 2"
+                    + Environment.NewLine + "Jpkid: 9", okno.Komunikat);
+                lock (drukarka.Wydruk)
+                    Assert.DoesNotContain(drukarka.Wydruk, l => l.Contains("Chleb"));
 
+                // a signature that cannot be checked shows no hash, not two equal zero hashes
+                okno.Odpowiedz<ExtForms.oknoJpkidVer>(f => OknoGlowne.Kontrolka<TextBox>(f, "txtJpkid").Text = "3");
+                okno.Kliknij("btnVerifyJpkid");
+                Assert.DoesNotContain(new string('0', 32), okno.Komunikat);
+                Assert.Equal("Błąd weryfikacji podpisu", OknoGlowne.Kontrolka<StatusStrip>(okno.Okno, "statusStrip").Items[0].Text);
+
+                var certyfikaty = new Telviro.Certification.Certificates();
+                Assert.True(certyfikaty.LoadCertificate(PamiecTestowa.Certyfikat));
+                typeof(GlowneOkno).GetField("certData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .SetValue(okno.Okno, certyfikaty);
+                okno.Kliknij("btnParagonPM");
+                Assert.DoesNotContain("DOKUMENT NIEZWERYFIKOWANY", okno.Tekst);
                 okno.Kliknij("btnWydrukPM");
                 Thread.Sleep(500);
                 string wydruk;
