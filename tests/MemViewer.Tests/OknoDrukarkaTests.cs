@@ -164,10 +164,7 @@ namespace MemViewer.Tests
                 Assert.DoesNotContain(new string('0', 32), okno.Komunikat);
                 Assert.Equal("Błąd weryfikacji podpisu", OknoGlowne.Kontrolka<StatusStrip>(okno.Okno, "statusStrip").Items[0].Text);
 
-                var certyfikaty = new Telviro.Certification.Certificates();
-                Assert.True(certyfikaty.LoadCertificate(PamiecTestowa.Certyfikat));
-                typeof(GlowneOkno).GetField("certData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .SetValue(okno.Okno, certyfikaty);
+                okno.CertyfikatPrzyjety();
                 okno.Kliknij("btnParagonPM");
                 Assert.DoesNotContain("DOKUMENT NIEZWERYFIKOWANY", okno.Tekst);
                 okno.Kliknij("btnWydrukPM");

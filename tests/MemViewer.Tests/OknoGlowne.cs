@@ -66,6 +66,14 @@ namespace MemViewer.Tests
             return typeof(GlowneOkno).GetField(nazwa, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(Okno);
         }
 
+        /// <summary>What the program holds once it has accepted the test printer's certificate.</summary>
+        public void CertyfikatPrzyjety()
+        {
+            var certyfikaty = new Telviro.Certification.Certificates();
+            Assert.True(certyfikaty.LoadCertificate(PamiecTestowa.Certyfikat));
+            typeof(GlowneOkno).GetField("certData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Okno, certyfikaty);
+        }
+
         public static T Kontrolka<T>(object forma, string nazwa)
         {
             return (T)forma.GetType().GetField(nazwa, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(forma);

@@ -44,10 +44,7 @@ namespace MemViewer.Tests
         {
             string plik = pchr + "/../" + Path.GetFileName(pchr) + ".cer";
             File.WriteAllBytes(plik, PamiecTestowa.Certyfikat);
-            var certyfikaty = new Telviro.Certification.Certificates();
-            Assert.True(certyfikaty.LoadCertificate(PamiecTestowa.Certyfikat));
-            typeof(GlowneOkno).GetField("certData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(okno.Okno, certyfikaty);
+            okno.CertyfikatPrzyjety();
             okno.Na(() => Kontrolka<TextBox>("txtOffCertPath").Text = plik);
         }
 
