@@ -484,12 +484,12 @@ namespace MemViewer
                 {
                     if(day.paragon != null) 
                         if(day.paragon.pozycja != null) 
-                            if (day.paragon.pozycja.Where(st => st.towar != null).ToList().Exists(st => st.towar.nazwa.ToLower().Contains(targetName.ToLower())))
+                            if (day.paragon.pozycja.Where(st => st.towar != null && st.towar.nazwa != null).ToList().Exists(st => st.towar.nazwa.ToLower().Contains(targetName.ToLower())))
                                 tempContent.Add(day);
 
                     if (day.paragAnul != null)
                         if (day.paragAnul.pozycja != null)
-                            if (day.paragAnul.pozycja.Where(st => st.towar != null).ToList().Exists(st => st.towar.nazwa.ToLower().Contains(targetName.ToLower())))
+                            if (day.paragAnul.pozycja.Where(st => st.towar != null && st.towar.nazwa != null).ToList().Exists(st => st.towar.nazwa.ToLower().Contains(targetName.ToLower())))
                                 tempContent.Add(day);
 
                     if (day.faktura != null)

@@ -10,13 +10,13 @@ namespace MemViewer.Tests
     {
         // Receipts 1..4 with JPKIDs 101..104, closed on March 1..4 (DATALOCAL left empty on the
         // last one, so DATA is used); receipt 2 sells rate B "Chleb" to NIP 111, the rest "Mleko" at
-        // rate A, the last one with no rate id.
+        // rate A, the last one with no rate id and no name.
         static List<jpkContent> Paragony()
         {
             var list = new List<jpkContent>();
             for (int i = 1; i <= 4; i++)
             {
-                var towar = new TParagonTowar { nazwa = i == 2 ? "Chleb żytni" : "Mleko", idStPTU = i == 2 ? "b" : i == 4 ? null : "A" };
+                var towar = new TParagonTowar { nazwa = i == 2 ? "Chleb żytni" : i == 4 ? null : "Mleko", idStPTU = i == 2 ? "b" : i == 4 ? null : "A" };
                 list.Add(new jpkContent
                 {
                     JPKID = 100 + i,
