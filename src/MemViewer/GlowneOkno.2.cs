@@ -234,10 +234,8 @@ namespace MemViewer
 					KTime KTStart = new KTime(0);
 					KTime KTKoniec = new KTime(0);
 					var start = raport.selectedMonth;
-					// The end bound is the first day of the following month, and it is inclusive.
-					// A report printed exactly at that moment is therefore counted in this month
-					// as well.
-					var stop = raport.selectedMonth.AddMonths(1);
+					// The end bound is inclusive, so it is the last second of the month.
+					var stop = raport.selectedMonth.AddMonths(1).AddSeconds(-1);
 					if (KTStart.set_date(start) && KTKoniec.set_date(stop))
 					{
 						if (GetListDaily.Exists((dR) => { return (dR.iDatePrint >= KTStart.getTime()) && (dR.iDatePrint <= KTKoniec.getTime()); }))
@@ -280,7 +278,7 @@ namespace MemViewer
 					KTime KTStart = new KTime(0);
 					KTime KTKoniec = new KTime(0);
 					var start = raport.selectedMonth;
-					var stop = raport.selectedMonth.AddMonths(1);
+					var stop = raport.selectedMonth.AddMonths(1).AddSeconds(-1);
 					if (KTStart.set_date(start) && KTKoniec.set_date(stop))
 					{
 						if (GetListDaily.Exists((dR) => { return (dR.iDatePrint >= KTStart.getTime()) && (dR.iDatePrint <= KTKoniec.getTime()); }))
