@@ -25,12 +25,10 @@ namespace MemViewer
                 var token = JToken.Load(reader);
                 if (token.Type == JTokenType.Array)
                 {
-                    // ToObject here does not receive the outer serializer, so its settings and
-                    // converters are not passed on to the items.
-                    return token.ToObject<List<T>>();
+                    return token.ToObject<List<T>>(serializer);
                 }
                 // A JSON null becomes a one-item list holding default(T), not an empty list.
-                return new List<T> { token.ToObject<T>() };
+                return new List<T> { token.ToObject<T>(serializer) };
             }
             catch (Exception)
             {
