@@ -10,7 +10,7 @@ namespace MemViewer.Tests
     {
         // Receipts 1..4 with JPKIDs 101..104, closed on March 1..4 (DATALOCAL left empty on the
         // last one, so DATA is used); receipt 2 sells rate B "Chleb" to NIP 111, the rest "Mleko" at
-        // rate A, the last one with no rate id and no name.
+        // rate A, the last one with no rate id and no name, and cancelled as well.
         static List<jpkContent> Paragony()
         {
             var list = new List<jpkContent>();
@@ -23,7 +23,8 @@ namespace MemViewer.Tests
                     Numer = i,
                     DATA = new DateTime(2024, 3, i, 8, 0, 0),
                     DATALOCAL = i == 4 ? DateTime.MinValue : new DateTime(2024, 3, i, 9, 0, 0),
-                    paragon = new TDaneParagonu { pozycja = new List<TPozycja> { new TPozycja { towar = towar } }, NIP = i == 2 ? "111" : null }
+                    paragon = new TDaneParagonu { pozycja = new List<TPozycja> { new TPozycja { towar = towar } }, NIP = i == 2 ? "111" : null },
+                    paragAnul = i == 4 ? new TDaneParagonuAnulowanego { pozycja = new List<TPozycja> { new TPozycja { towar = towar } } } : null
                 });
             }
             return list;
