@@ -589,7 +589,7 @@ namespace MemViewer
             _watek.Start();
         }
 
-        private string Odczytaj_zDF(string Rozkaz, int remove = 4)
+        private string Odczytaj_zDF(string Rozkaz, int remove = Odczytaj_zDF_Type.ASCII)
         {
 
 
@@ -597,7 +597,7 @@ namespace MemViewer
             return Odczytaj_zDF(polecenieDF, remove);
         }
 
-        private string Odczytaj_zDF(byte[] Rozkaz, int remove = 4)
+        private string Odczytaj_zDF(byte[] Rozkaz, int remove = Odczytaj_zDF_Type.ASCII)
         {
             int attempts;
             string uiMsg = null;
@@ -608,7 +608,7 @@ namespace MemViewer
             if (Step == ConnectionStep.NotConnected || NoRetry)
                 attempts = 1;
             else
-                attempts = 7;
+                attempts = reTryMaxAttempts;
             for (int i = 0; i < attempts; i++)
             {
                 uiMsg = null;
@@ -630,7 +630,7 @@ namespace MemViewer
             NoRetry = true;
         }
 
-        private string priv_Odczytaj_zDF(byte[] Rozkaz, ref string uiMsg, int remove = 4)
+        private string priv_Odczytaj_zDF(byte[] Rozkaz, ref string uiMsg, int remove = Odczytaj_zDF_Type.ASCII)
         {
             Upos.Protocol.Result result = Upos.Protocol.Result.FAILED;
             if (string.IsNullOrWhiteSpace(GetRodzajPolaczenia()) || string.IsNullOrWhiteSpace(GetNazwaPolaczenia()))
@@ -749,7 +749,7 @@ namespace MemViewer
                 //Nie używając starego interfejsu nie zwracam już kodu G. Dla getB, setB lub setBRemove to problem
                 //więc dostosowuje obsługę do nowego zakończenia poprzez zwrócenie napisu OK zakończone przez ACK
                 case Upos.Protocol.Result.ANSWER_COMMIT:
-                    AddToConnectionLog((byte)Protocol.ACK, TransmisionDirection.Printer);
+                    AddToConnectionLog(Protocol.ACK, TransmisionDirection.Printer);
                     return "OK";
 
                 default:
@@ -758,7 +758,7 @@ namespace MemViewer
                     switch (result)
                     {
                         case Upos.Protocol.Result.ANSWER_REPEAT:
-                            AddToConnectionLog((byte)Protocol.NAK, TransmisionDirection.Printer);
+                            AddToConnectionLog(Protocol.NAK, TransmisionDirection.Printer);
                             AddToConnectionLog(Protocol.CommandError, TransmisionDirection.Program);
                             // After a NAK the printer's error text is asked for with a separate
                             // command. If that request fails too, uiMsg stays null and no message
@@ -796,22 +796,22 @@ namespace MemViewer
             }
         }
 
-        private byte[] OdczytajBin_zDF(string Rozkaz, int remove = 4)
+        private byte[] OdczytajBin_zDF(string Rozkaz, int remove = Odczytaj_zDF_Type.ASCII)
         {
             byte[] Bin = null;
             // The text result only reports success. The bytes are taken from the raw protocol
             // buffer, so remove trims that buffer, not the string.
-            if (Odczytaj_zDF(Rozkaz, 4) != "ERROR")
+            if (Odczytaj_zDF(Rozkaz, Odczytaj_zDF_Type.ASCII) != "ERROR")
             {
                 Bin = Protocol.GetResponse();
                 Bin = Bin.SubArray(remove, Bin.Length - remove);
             }
             return Bin;
         }
-        private byte[] OdczytajBin_zDF(byte[] Rozkaz, int remove = 4)
+        private byte[] OdczytajBin_zDF(byte[] Rozkaz, int remove = Odczytaj_zDF_Type.ASCII)
         {
             byte[] Bin = null;
-            if (Odczytaj_zDF(Rozkaz, 4) != "ERROR")
+            if (Odczytaj_zDF(Rozkaz, Odczytaj_zDF_Type.ASCII) != "ERROR")
             {
                 Bin = Protocol.GetResponse();
                 Bin = Bin.SubArray(remove, Bin.Length - remove);
@@ -839,7 +839,7 @@ namespace MemViewer
         {
             // The standard reflected polynomial with a zero seed. The XOR with 0xff below inverts
             // every byte of the result, which is the checksum form the printer uses.
-            var crc32 = new DamienG.Security.Cryptography.Crc32(0xEDB88320, 0);
+            var crc32 = new DamienG.Security.Cryptography.Crc32(DamienG.Security.Cryptography.Crc32.DefaultPolynomial, 0);
             byte[] suma = crc32.ComputeHash(rozkaz, offset, count);
             for (int i = 0; i < suma.Length; i++)
             {

@@ -41,7 +41,7 @@ namespace MemViewer
 								}
 								else
 								{
-									numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", 4);
+									numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", Odczytaj_zDF_Type.ASCII);
 								}
 								// The two parts of the register number are joined by '\n', which
 								// is flattened to a space for the report header.
@@ -68,7 +68,7 @@ namespace MemViewer
 										}
 										else
 										{
-											numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", 4);
+											numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", Odczytaj_zDF_Type.ASCII);
 										}
 										fmPokaz.RaportSzczegolowy(GetListDaily.FindAll((dR) => { return (dR.iNumber >= start) && (dR.iNumber <= koniec); }), GetListEvent, true, "RAPORT FISKALNY OKRESOWY ROZLICZENIOWY", "ŁĄCZNY RAPORT ROZLICZENIOWY", "#" + numerKasy.Replace('\n', ' '));
 										StopCzekaj();
@@ -99,7 +99,7 @@ namespace MemViewer
 										}
 										else
 										{
-											numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", 4);
+											numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", Odczytaj_zDF_Type.ASCII);
 										}
 										fmPokaz.RaportSzczegolowy(GetListDaily.FindAll((dR) => { return (dR.iDatePrint >= KTStart.getTime()) && (dR.iDatePrint <= KTKoniec.getTime()); }), GetListEvent, true, "RAPORT FISKALNY OKRESOWY ROZLICZENIOWY", "ŁĄCZNY RAPORT ROZLICZENIOWY", "#" + numerKasy.Replace('\n', ' '));
 										StopCzekaj();
@@ -151,7 +151,7 @@ namespace MemViewer
 								}
 								else
 								{
-									numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", 4);
+									numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", Odczytaj_zDF_Type.ASCII);
 								}
 								fmPokaz.RaportSumaryczny(GetListDaily, GetListEvent, true, "ŁĄCZNY RAPORT FISKALNY OKRESOWY ROZLICZENIOWY","#" + numerKasy.Replace('\n', ' '));
 								StopCzekaj();
@@ -173,7 +173,7 @@ namespace MemViewer
 										}
 										else
 										{
-											numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", 4);
+											numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", Odczytaj_zDF_Type.ASCII);
 										}
 										fmPokaz.RaportSumaryczny(GetListDaily.FindAll((dR) => { return (dR.iNumber >= start) && (dR.iNumber <= koniec); }), GetListEvent, true, "ŁĄCZNY RAPORT FISKALNY OKRESOWY ROZLICZENIOWY", "#" + numerKasy.Replace('\n', ' '));
 										StopCzekaj();
@@ -202,7 +202,7 @@ namespace MemViewer
 										}
 										else
 										{
-											numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", 4);
+											numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", Odczytaj_zDF_Type.ASCII);
 										}
 										fmPokaz.RaportSumaryczny(GetListDaily.FindAll((dR) => { return (dR.iDatePrint >= KTStart.getTime()) && (dR.iDatePrint <= KTKoniec.getTime()); }), GetListEvent, true, "ŁĄCZNY RAPORT FISKALNY OKRESOWY ROZLICZENIOWY", "#" + numerKasy.Replace('\n', ' '));
 										StopCzekaj();
@@ -248,7 +248,7 @@ namespace MemViewer
 							}
 							else
 							{
-								numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", 4);
+								numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", Odczytaj_zDF_Type.ASCII);
 							}
 							// false here, where the period reports pass true, selects the monthly
 							// variant of the detailed report.
@@ -291,7 +291,7 @@ namespace MemViewer
 							}
 							else
 							{
-								numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", 4);
+								numerKasy = Odczytaj_zDF("ESC MFB L o ESC MFE", Odczytaj_zDF_Type.ASCII);
 							}
 							fmPokaz.RaportSumaryczny(GetListDaily.FindAll((dR) => { return (dR.iDatePrint >= KTStart.getTime()) && (dR.iDatePrint <= KTKoniec.getTime()); }), GetListEvent, false, "ŁĄCZNY RAPORT FISKALNY MIESIECZNY", "#" + numerKasy.Replace('\n', ' '));
 							StopCzekaj();

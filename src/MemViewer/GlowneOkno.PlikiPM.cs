@@ -28,7 +28,7 @@ namespace MemViewer
 
             // The reply to this LeI request is discarded. It is sent ahead of the download command
             // on every file transfer.
-            Odczytaj_zDF("ESC MFB LeI ESC MFE", 4);
+            Odczytaj_zDF("ESC MFB LeI ESC MFE", Odczytaj_zDF_Type.ASCII);
             byte[] odpowiedzByte = OdczytajBin_zDF(SDFile.DownloadCommand, 7);
 
             if (odpowiedzByte != null)
@@ -128,7 +128,7 @@ namespace MemViewer
         private bool getProtMemList()
         {
             StartCzekaj(false);
-            string odp = Odczytaj_zDF("ESC MFB LeI ESC MFE", 4);
+            string odp = Odczytaj_zDF("ESC MFB LeI ESC MFE", Odczytaj_zDF_Type.ASCII);
             if (odp != "ERROR" && odp != "")
             {
                 {
@@ -163,7 +163,7 @@ namespace MemViewer
                         do
                         {
                             abort = true;
-                            odp = Odczytaj_zDF("ESC MFB LeLC ESC MFE", 4);
+                            odp = Odczytaj_zDF("ESC MFB LeLC ESC MFE", Odczytaj_zDF_Type.ASCII);
                             if (odp == "ERROR" || odp == "")
                                 break;
                             string SDcmd = analizaRamkiSD(odp);
@@ -351,7 +351,7 @@ namespace MemViewer
                 // is written as the load time.
                 if(dateToUse == DateTime.MinValue)
                 {
-                    string odp = Odczytaj_zDF("ESC MFB 'LG' ESC MFE", 4);
+                    string odp = Odczytaj_zDF("ESC MFB 'LG' ESC MFE", Odczytaj_zDF_Type.ASCII);
                     if (odp != "ERROR" && odp != "")
                     {
                         if (parsujCzasDrukarki(odp))
@@ -575,7 +575,7 @@ namespace MemViewer
                 bool jobPrinted = true;
                 // HEB opens the print job. Nothing is sent if it fails.
                 string cmd = @"ESC MFB HEB ESC MFE";  // reset dla psznyczki
-                string odp = Odczytaj_zDF(cmd, 4);
+                string odp = Odczytaj_zDF(cmd, Odczytaj_zDF_Type.ASCII);
                 if (odp != "ERROR" && odp != "")
                 {
                     int wydrukowano = 0;
@@ -597,7 +597,7 @@ namespace MemViewer
                                 // A lottery code first gets its own header text line; the reply is
                                 // not checked.
                                 cmd = @"ESC MFB HEL'" + "\n~~~~~~~~~~~~~~~~~~~~~~~~~KOD~LOTERYJNY ESC MFE";
-                                odp = Odczytaj_zDF(cmd, 4);
+                                odp = Odczytaj_zDF(cmd, Odczytaj_zDF_Type.ASCII);
                             };
                             string barcodeValue = printLine.Substring(printLine.IndexOf(':') + 2).Trim();
                             cmd = @"ESC MFB qB " + barcodeValue + @" ESC MFE";
@@ -614,7 +614,7 @@ namespace MemViewer
                         // Retries are turned off before every line.
                         SetNoRetry();
 
-                        odp = Odczytaj_zDF(cmd, 4);
+                        odp = Odczytaj_zDF(cmd, Odczytaj_zDF_Type.ASCII);
                         if (odp == "ERROR" || odp == "")
                         {
                             printCorrectly = false;
@@ -630,7 +630,7 @@ namespace MemViewer
                         // HEE closes the job only after every line has been accepted. After a
                         // failed line the job is left open.
                         cmd = @"ESC MFB HEE ESC MFE"; // zakonczenie wydruku
-                        odp = Odczytaj_zDF(cmd, 4);
+                        odp = Odczytaj_zDF(cmd, Odczytaj_zDF_Type.ASCII);
                         if (odp == "ERROR" || odp == "")
                             jobPrinted = false;
                     }
@@ -650,7 +650,7 @@ namespace MemViewer
         private bool stopPrint()
         {
             string cmd = @"ESC MFB HEE ESC MFE"; // zakonczenie wydruku
-            string odp = Odczytaj_zDF(cmd, 4);
+            string odp = Odczytaj_zDF(cmd, Odczytaj_zDF_Type.ASCII);
             if (odp == "ERROR" || odp == "")
               return false;
             return true;
