@@ -539,7 +539,7 @@ namespace Telviro.Certification
 			return false;
 		}
 
-        public bool VerifySignatureRSA(byte[] SHA256, byte[] RSA, byte[] rawCertificate)
+        public bool VerifySignatureRSA(byte[] hash, byte[] signature, byte[] rawCertificate)
         {
             X509Certificate2 X509Cert;
 
@@ -559,7 +559,7 @@ namespace Telviro.Certification
                 // VerifyHash expects an already computed SHA-256 digest, for example from
                 // ComputeSHA256, and not the raw data. The cast assumes an RSA key; other key
                 // types throw and return false.
-                return ((RSACryptoServiceProvider)X509Cert.PublicKey.Key).VerifyHash(SHA256, CryptoConfig.MapNameToOID("SHA256"), RSA);
+                return ((RSACryptoServiceProvider)X509Cert.PublicKey.Key).VerifyHash(hash, CryptoConfig.MapNameToOID("SHA256"), signature);
             }
             catch (Exception e)
             {
@@ -573,21 +573,21 @@ namespace Telviro.Certification
 		/// Once any historic key exists, only historic keys are tried and the current printer
 		/// certificate is not consulted. SetCertToHistoric adds the current key to that list.
 		/// </summary>
-		public bool VerifySignatureRSA(byte[] SHA256, byte[] RSA)
+		public bool VerifySignatureRSA(byte[] hash, byte[] signature)
 		{
 			if (IsHistoricCertsSet())
-				return VerifyRSAHistoric(SHA256, RSA);
+				return VerifyRSAHistoric(hash, signature);
 			else
-				return VerifyRSACurrent(SHA256, RSA);
+				return VerifyRSACurrent(hash, signature);
 		}
 
-		public bool VerifyRSACurrent(byte[] SHA256, byte[] RSA)
+		public bool VerifyRSACurrent(byte[] hash, byte[] signature)
 		{
 			try
 			{
 				// A null printerCertificate throws NullReferenceException here, which is caught
 				// and reported as a verification error returning false.
-				return ((RSACryptoServiceProvider)printerCertificate.PublicKey.Key).VerifyHash(SHA256, CryptoConfig.MapNameToOID("SHA256"), RSA);
+				return ((RSACryptoServiceProvider)printerCertificate.PublicKey.Key).VerifyHash(hash, CryptoConfig.MapNameToOID("SHA256"), signature);
             }
 			catch (Exception e)
 			{
@@ -597,7 +597,7 @@ namespace Telviro.Certification
 			}
         }
 
-		public bool VerifyRSAHistoric(byte[] SHA256, byte[] RSA)
+		public bool VerifyRSAHistoric(byte[] hash, byte[] signature)
 		{
 			if (historicKeys == null || historicKeys.Count == 0)
 			{
@@ -610,7 +610,7 @@ namespace Telviro.Certification
 			// reaches the caller.
 			if (lastHistoric != -1)
 			{
-				if (historicKeys[lastHistoric].VerifyHash(SHA256, CryptoConfig.MapNameToOID("SHA256"), RSA))
+				if (historicKeys[lastHistoric].VerifyHash(hash, CryptoConfig.MapNameToOID("SHA256"), signature))
 				{
 					return true;
 				}
@@ -626,7 +626,7 @@ namespace Telviro.Certification
 						// error is reset before each attempt, so after a full scan it reflects
 						// only the last key that threw.
 						error = String.Empty;
-						if (historicKeys[i].VerifyHash(SHA256, CryptoConfig.MapNameToOID("SHA256"), RSA))
+						if (historicKeys[i].VerifyHash(hash, CryptoConfig.MapNameToOID("SHA256"), signature))
 						{
 							// The match is remembered so the next call tries it first and
 							// DecryptRSAHistoric uses the same key.
@@ -678,14 +678,14 @@ namespace Telviro.Certification
 			return retArr.ToArray();
 		}
 
-		public byte[] DecryptRSAHistoric(byte[] RSA)
+		public byte[] DecryptRSAHistoric(byte[] signature)
 		{
 			// No historic key has matched yet, so content is recovered with the current printer
 			// certificate instead. That requires printerCertificate to be loaded; otherwise the
 			// call returns null.
 			if (lastHistoric == -1)
 			{
-				return DecryptRSA(RSA);
+				return DecryptRSA(signature);
 			}
 
 			try
@@ -693,27 +693,25 @@ namespace Telviro.Certification
 				// This uses the key that last verified in VerifyRSAHistoric, so verification must
 				// come before this call to recover with the right key. ClearHistoricCerts resets
 				// the index to -1.
-				byte[] decrypted = ManualDecrypt.Decrypt(historicKeys[lastHistoric], RSA);
-				return decrypted;
+				return ManualDecrypt.Decrypt(historicKeys[lastHistoric], signature);
 			}
 			catch
 			{ }
 			return null;
 		}
 
-		public byte[] DecryptRSA(byte[] RSA)
+		public byte[] DecryptRSA(byte[] signature)
 		{
 			try
 			{
-				byte[] decrypted = ManualDecrypt.Decrypt((RSACryptoServiceProvider)printerCertificate.PublicKey.Key, RSA);
-				return decrypted;
+				return ManualDecrypt.Decrypt((RSACryptoServiceProvider)printerCertificate.PublicKey.Key, signature);
 			}
 			catch
 			{ }
 			return null;
 		}
 
-		public byte[] DecryptRSA(byte[] RSA, byte[] rawCertificate)
+		public byte[] DecryptRSA(byte[] signature, byte[] rawCertificate)
         {
             X509Certificate2 X509Cert;
 
@@ -730,8 +728,7 @@ namespace Telviro.Certification
 
             try
             {
-                byte[] decrypted = ManualDecrypt.Decrypt((RSACryptoServiceProvider)X509Cert.PublicKey.Key, RSA);
-                return decrypted;
+                return ManualDecrypt.Decrypt((RSACryptoServiceProvider)X509Cert.PublicKey.Key, signature);
             }
             catch
             { }
@@ -765,11 +762,11 @@ namespace Telviro.Certification
 				BigInteger encrypted = GetBig(cipherData);
 
 				// Only the public parameters are exported, and a public-key-only provider supports
-				// that. The name privKeyParams does not mean private values are used.
-				var privKeyParams = rsa.ExportParameters(false);
+				// that.
+				var publicKeyParams = rsa.ExportParameters(false);
 
-				BigInteger exponent = GetBig(privKeyParams.Exponent);
-				BigInteger modulus = GetBig(privKeyParams.Modulus);
+				BigInteger exponent = GetBig(publicKeyParams.Exponent);
+				BigInteger modulus = GetBig(publicKeyParams.Modulus);
 
 				// This is the public-key RSA operation (c^e mod n). It recovers what was signed
 				// with the private key and does not decrypt secret data. Example: with e = 65537
