@@ -28,11 +28,11 @@ namespace MemViewer
                 return;
             txtOffCertPath.Text = dialog.FileName;
 
-            byte[] sCer = File.ReadAllBytes(dialog.FileName);
+            byte[] rawCertificate = File.ReadAllBytes(dialog.FileName);
             string error = string.Empty;
             // On failure the path is cleared. The Verify and Visualize handlers use an empty path
             // to tell that no certificate is loaded.
-            if(!ValidateCertificate(sCer, ref error))
+            if(!ValidateCertificate(rawCertificate, ref error))
             {
                 txtOffCertPath.Text = string.Empty;
                 UIThreadMsg(error);
@@ -104,10 +104,8 @@ namespace MemViewer
                 return;
             }
 
-            List<long> failedJpkid = new List<long>();
-            int docsVerified = 0;
-
-            failedJpkid = VerifyOfflineJsons(indexString, jsonString, out docsVerified);
+            int docsVerified;
+            List<long> failedJpkid = VerifyOfflineJsons(indexString, jsonString, out docsVerified);
 
             if (failedJpkid.Count == 0)
             {
@@ -130,15 +128,15 @@ namespace MemViewer
             }
         }
 
-        List<long> VerifyOfflineJsons(string indexFile, string jsonFile, out int docsVerified)
+        List<long> VerifyOfflineJsons(string indexText, string jsonText, out int docsVerified)
         {
-            List<long> retValue = new List<long>();
+            List<long> failedJpkid = new List<long>();
             docsVerified = 0;
             List<JsonIndexFile> indexes = new List<JsonIndexFile>();
 
             try
             {
-                indexes = JsonConvert.DeserializeObject<List<JsonIndexFile>>(indexFile);
+                indexes = JsonConvert.DeserializeObject<List<JsonIndexFile>>(indexText);
             }
             catch{ }
 
@@ -151,9 +149,9 @@ namespace MemViewer
                 int end = jif.Dokument.end_pos;
                 // end must be strictly less than the text length. The first entry that points past
                 // it shows a message and ends the pass, returning only the failures found so far.
-                if (jsonFile.Length > end)
+                if (jsonText.Length > end)
                 {
-                    string content = jsonFile.Remove(end);
+                    string content = jsonText.Remove(end);
                     content = content.Remove(0, beg);
                     try
                     {
@@ -184,29 +182,29 @@ namespace MemViewer
                         // A document with no signature, or one the calculator could not parse,
                         // counts as a failure by its JPKID.
                         if (rsa == null)
-                            retValue.Add(jif.Dokument.JPKID);
+                            failedJpkid.Add(jif.Dokument.JPKID);
                         else if (JsonShaCalculator.IsEParagon())
                         {//EParagon ma odmienne dane do weryfikacji Rsa
                             if (!certData.VerifySignatureRSA(sha256, rsa, x5c))
-                                retValue.Add(jif.Dokument.JPKID);
+                                failedJpkid.Add(jif.Dokument.JPKID);
                         }
                         else if (!certData.VerifySignatureRSA(sha256, rsa))
-                            retValue.Add(jif.Dokument.JPKID);
+                            failedJpkid.Add(jif.Dokument.JPKID);
                     }
                     catch
                     {
                         // Any exception while checking one document marks only that document as
                         // failed, and the loop goes on.
-                        retValue.Add(jif.Dokument.JPKID);
+                        failedJpkid.Add(jif.Dokument.JPKID);
                     }
                 }
                 else
                 {
                     UIThreadMsg("Błąd Wczytania Pliku do Weryfikacji");
-                    return retValue;
+                    return failedJpkid;
                 }
             }
-            return retValue;
+            return failedJpkid;
         }
 
         private void btnOffWizualizeJSON_Click(object sender, EventArgs e)
@@ -265,11 +263,10 @@ namespace MemViewer
 
             if (jpk.Count > 0)
             {
-                List<long> failedJpkid = new List<long>();
-                int docsVerified = 0;
+                int docsVerified;
                 // Visualization works even if verification fails. The failed JPKIDs are only
                 // passed on so the view can mark them.
-                failedJpkid = VerifyOfflineJsons(indexString, jsonString, out docsVerified);
+                List<long> failedJpkid = VerifyOfflineJsons(indexString, jsonString, out docsVerified);
 
                 protPokaz.JpkidFailedRSACheck = failedJpkid;
                 protPokaz.Content(jpk);
@@ -977,12 +974,12 @@ namespace MemViewer
             {
                 if (responce.Contains(';'))
                 {
-                    string[] model = responce.Trim().Split(';');
-                    modelDrukarki = model[0];
+                    string[] versionFields = responce.Trim().Split(';');
+                    modelDrukarki = versionFields[0];
                     // The fourth field of the ESC + v reply is indexed without a length check. A
                     // reply with a ';' but fewer than four fields, or an empty fourth field,
                     // throws here.
-                    if (model[3][0] == '4')
+                    if (versionFields[3][0] == '4')
                     {
                         KTime.setPrinterType("V2");
                     }

@@ -783,9 +783,9 @@ namespace MemViewer
                 {
                     SDFile sdJson = protFiles.Find(sd => sd.IsJson && sd.FiscalDay == idx);
                     // The day JSON is read as CP852.
-                    List < JpkFileObject > CheckDailyLimit = JsonConvert.DeserializeObject<List<JpkFileObject>>(File.ReadAllText(
+                    List<JpkFileObject> jpkDokumenty = JsonConvert.DeserializeObject<List<JpkFileObject>>(File.ReadAllText(
                         protDirPath + sdJson.LocalPath, Encoding.GetEncoding("CP852")));
-                    foreach (JpkFileObject JFO in CheckDailyLimit)
+                    foreach (JpkFileObject JFO in jpkDokumenty)
                         allLoadedContent.AddRange(JFO.RepackJPK());
                 }
                 catch (Exception ex)

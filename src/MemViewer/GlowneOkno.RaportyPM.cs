@@ -366,11 +366,10 @@ namespace MemViewer
             f.NrRequired = true;
             if (f.ShowDialog() == DialogResult.OK)
             {
-                string cmd = "";
                 // Builds a device command string: the day number follows the HER prefix, and LF
                 // separates it from the start number. The end number is added only when one was
                 // entered, which gives a single document when it is left empty.
-                cmd = "ESC MFB HER" + f.NrDoby + " LF " + f.NrStart;
+                string cmd = "ESC MFB HER" + f.NrDoby + " LF " + f.NrStart;
                 if (f.NrKoniec != "")
                 {
                     cmd += " LF " + f.NrKoniec;
@@ -388,9 +387,8 @@ namespace MemViewer
             f.NrRequired = true;
             if (f.ShowDialog() == DialogResult.OK)
             {
-                string cmd = "";
                 // Same layout as the receipt command, with the HEI prefix.
-                cmd = "ESC MFB HEI" + f.NrDoby + " LF " + f.NrStart;
+                string cmd = "ESC MFB HEI" + f.NrDoby + " LF " + f.NrStart;
                 if (f.NrKoniec != "")
                 {
                     cmd += " LF " + f.NrKoniec;
@@ -409,10 +407,8 @@ namespace MemViewer
             f.NrRequired = false;
             if (f.ShowDialog() == DialogResult.OK)
             {
-                string cmd = "";
                 // A whole-report command takes only the day number, with no LF-separated numbers.
-                cmd = "ESC MFB HEZ" + f.NrDoby + " ESC MFE ";
-                wyslijDoDF(cmd);
+                wyslijDoDF("ESC MFB HEZ" + f.NrDoby + " ESC MFE ");
             }
         }
 
@@ -425,9 +421,7 @@ namespace MemViewer
             f.NrRequired = false;
             if (f.ShowDialog() == DialogResult.OK)
             {
-                string cmd = "";
-                cmd = "ESC MFB HEA" + f.NrDoby + " ESC MFE ";
-                wyslijDoDF(cmd);
+                wyslijDoDF("ESC MFB HEA" + f.NrDoby + " ESC MFE ");
             }
         }
 
@@ -846,7 +840,7 @@ namespace MemViewer
             {
                 // FiscalDay is the key that pairs a data file with its index file. It is copied to
                 // a local so the lambdas below capture a fixed value for this file.
-                int len = f.FiscalDay;
+                int fiscalDay = f.FiscalDay;
                 bool inJsonRead = true;
                 // The index positions are character offsets into this text. Changing the encoding
                 // would shift the offsets, so the same CP852 encoding must be used here and when
@@ -854,12 +848,12 @@ namespace MemViewer
                 string jsonsDanetxt = File.ReadAllText(protDirPath + f.LocalPath, Encoding.GetEncoding("CP852"));
                 // A data file with no loaded index for the same fiscal day is skipped without a
                 // message, and none of its documents are added to the error list.
-                if (protFiles.Exists((sd) => { return sd.IsIndex && sd.IsLoaded && sd.FiscalDay == len; }))
+                if (protFiles.Exists((sd) => { return sd.IsIndex && sd.IsLoaded && sd.FiscalDay == fiscalDay; }))
                 {
                     List<JsonIndexFile> inJsonIndex = new List<JsonIndexFile>();
                     try
                     {
-                        SDFile indexFile = protFiles.Find((sd) => { return sd.IsIndex && sd.IsLoaded && sd.FiscalDay == len; });
+                        SDFile indexFile = protFiles.Find((sd) => { return sd.IsIndex && sd.IsLoaded && sd.FiscalDay == fiscalDay; });
                         // Reading the index goes through the try block so that an unreadable or
                         // malformed index marks the whole file as not readable (inJsonRead)
                         // instead of stopping the loop.
@@ -928,9 +922,9 @@ namespace MemViewer
                                                 JpkidError.Add(jif.Dokument.JPKID);
                                                 continue;
                                             }
-                                            for (int to = 0; to < inCertsList.Count; to++)
+                                            for (int i = 0; i < inCertsList.Count; i++)
                                             {
-                                                certsCheckList.Add(inCertsList[to].LocalPath);
+                                                certsCheckList.Add(inCertsList[i].LocalPath);
                                             }
                                             // certsCheckList is filtered by certData and may
                                             // shrink. An empty result means no certificate is

@@ -35,39 +35,37 @@ namespace MemViewer
                 }
             }
 
-            foreach (var manjurek in jsonFiles)
+            foreach (var jsonDayFile in jsonFiles)
             {
-                int currentTheFileDay = manjurek.FiscalDay;
-                // Despite its name, true here means the index file was read; the catch below sets
-                // it to false.
-                var error = true;
+                int currentTheFileDay = jsonDayFile.FiscalDay;
+                var indexRead = true;
 
                 // Read as CP852 so that the character offsets in the index (beg_pos/end_pos) line
                 // up with the characters of this string.
-                var fileData = File.ReadAllText(protDirPath + manjurek.LocalPath, Encoding.GetEncoding("CP852"));
+                var fileData = File.ReadAllText(protDirPath + jsonDayFile.LocalPath, Encoding.GetEncoding("CP852"));
 
                 // A JSON day file is only used when a loaded index file for the same fiscal day
                 // exists.
                 if (protData.Exists(f => f.IsIndex && f.IsLoaded && f.FiscalDay == currentTheFileDay))
                 {
                     #region read and process
-                    List<JsonIndexFile> jsonFile = new List<JsonIndexFile>();
+                    List<JsonIndexFile> jsonIndex = new List<JsonIndexFile>();
                     try
                     {
                         // Find returns the first match, so with several index files for one day
                         // only the first is read.
-                        var indexManjurek = protData.Find(f => f.IsIndex && f.IsLoaded && f.FiscalDay == currentTheFileDay);
-                        jsonFile = JsonConvert.DeserializeObject<List<JsonIndexFile>>(File.ReadAllText(protDirPath + indexManjurek.LocalPath, Encoding.GetEncoding("CP852")));
+                        var indexFile = protData.Find(f => f.IsIndex && f.IsLoaded && f.FiscalDay == currentTheFileDay);
+                        jsonIndex = JsonConvert.DeserializeObject<List<JsonIndexFile>>(File.ReadAllText(protDirPath + indexFile.LocalPath, Encoding.GetEncoding("CP852")));
                     }
                     catch
                     {
-                        error = false;
+                        indexRead = false;
                     }
 
-                    if (error)
+                    if (indexRead)
                     {
                         //very naive way to search index entries, but currently is sufficient... maybe in future optimisation needed
-                        foreach (var jsonEntry in jsonFile)
+                        foreach (var jsonEntry in jsonIndex)
                         {
                             // The scan stops at the first entry with this JPKID; the break after
                             // the if ends the search whether or not verification succeeded.
@@ -84,8 +82,8 @@ namespace MemViewer
                                     // Cut the tail first, then the head, so that beg_pos is still
                                     // an offset into the original text. For example, with beg_pos
                                     // 10 and end_pos 50 this leaves characters 10..49.
-                                    string temp_str = fileData.Remove(terminating_position);
-                                    temp_str = temp_str.Remove(0, beginning_position);
+                                    string documentJson = fileData.Remove(terminating_position);
+                                    documentJson = documentJson.Remove(0, beginning_position);
                                     try
                                     {
                                         byte[] calculatedSha = null;
@@ -93,7 +91,7 @@ namespace MemViewer
                                         List<SDFile> certFiles = null;
                                         var certPaths = new List<string>();
 
-                                        if (JsonShaCalculator.SetJson(temp_str))
+                                        if (JsonShaCalculator.SetJson(documentJson))
                                         {
                                             if (JsonShaCalculator.IsSkip())
                                             {
