@@ -127,11 +127,11 @@ namespace MemViewer
         /// The file is opened and closed for every byte. FileMode.Append creates the file if it
         /// does not exist.
         /// </summary>
-        public static void AppendByte(string path, byte Byte)
+        public static void AppendByte(string path, byte value)
         {
             using (var stream = new FileStream(path, FileMode.Append))
             {
-                stream.WriteByte(Byte);
+                stream.WriteByte(value);
             }
         }
 
@@ -511,11 +511,11 @@ namespace MemViewer
             }
             if (cboSzukajBin.Text == "KTime Convert Date")
             {
-                uint kTime = 0;
-                if (uint.TryParse(txtBin.Text, out kTime))
+                uint sekundy = 0;
+                if (uint.TryParse(txtBin.Text, out sekundy))
                 {
                     rtfOutput.Clear();
-                    KTime ktime = new KTime(kTime);
+                    KTime ktime = new KTime(sekundy);
                     // Only the date parts of KTime are formatted here, with a 4-digit year and
                     // 2-digit month and day. Invalid input does nothing.
                     rtfOutput.AppendText(ktime.year.ToString("D4") + "-" + ktime.month.ToString("D2") + "-" + ktime.day.ToString("D2"));
@@ -523,11 +523,11 @@ namespace MemViewer
             }
             if (cboSzukajBin.Text == "KTime Convert DateTime")
             {
-                uint kTime = 0;
-                if (uint.TryParse(txtBin.Text, out kTime))
+                uint sekundy = 0;
+                if (uint.TryParse(txtBin.Text, out sekundy))
                 {
                     rtfOutput.Clear();
-                    KTime ktime = new KTime(kTime);
+                    KTime ktime = new KTime(sekundy);
                     rtfOutput.AppendText(ktime.year.ToString("D4") + "-" + ktime.month.ToString("D2") + "-" + ktime.day.ToString("D2") + " " + ktime.hour.ToString("D2") + ":" + ktime.minute.ToString("D2"));
                 }
             }

@@ -66,19 +66,19 @@ namespace MemViewer
             if (!File.Exists(AppDomain.CurrentDomain.BaseDirectory + "config")) return;
 
             List<string> cfg = new List<string>();
-            List<string> ct = new List<string>();
+            List<string> lines = new List<string>();
             
             // A read failure is swallowed and treated the same as an empty file.
             try
             {
-                ct.AddRange(File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + "config"));
+                lines.AddRange(File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + "config"));
             }
             catch { }
             
-            if (ct.Count == 0) return;
+            if (lines.Count == 0) return;
             
             // Everything after the first ';' is dropped, so no value can contain ';'.
-            foreach (string item in ct)
+            foreach (string item in lines)
                 cfg.Add(removeCommentLine(item));
             
             if (cfg.Count == 0) return;
@@ -287,13 +287,13 @@ namespace MemViewer
         /// </summary>
         private void btnDebug_Click(object sender, EventArgs e)
         {
-            KTime kde = new KTime(662774400u);
-            MessageBox.Show(kde.year.ToString("D4") + " " + 
-                           kde.month.ToString("D2") + " " + 
-                           kde.day.ToString("D2") + "-" + 
-                           kde.hour.ToString("D2") + " " + 
-                           kde.minute.ToString("D2") + " " + 
-                           kde.second.ToString("D2"));
+            KTime kTime = new KTime(662774400u);
+            MessageBox.Show(kTime.year.ToString("D4") + " " + 
+                           kTime.month.ToString("D2") + " " + 
+                           kTime.day.ToString("D2") + "-" + 
+                           kTime.hour.ToString("D2") + " " + 
+                           kTime.minute.ToString("D2") + " " + 
+                           kTime.second.ToString("D2"));
         }
 
         /// <summary>

@@ -325,7 +325,7 @@ namespace MemViewer
 					_watek = new System.Threading.Thread(() => {
 						op.Clear();
 						List<FMStructs.Journal.NFMJournal> sprzedaz = new List<FMStructs.Journal.NFMJournal>();
-						List<FMStructs.Journal.NFMJournal> wszystkie = new List<FMStructs.Journal.NFMJournal>();
+						List<FMStructs.Journal.NFMJournal> wybrane = new List<FMStructs.Journal.NFMJournal>();
 						// Any other range value, or an invalid or empty date range, leaves
 						// sprzedaz empty. The display call still runs and shows an empty list.
 						switch (skroty.Zakres)
@@ -358,21 +358,21 @@ namespace MemViewer
 						// invoices, chosen through the dialog flags. They are gathered per type
 						// and then merged.
 						if (skroty.GetParagon)
-							wszystkie.AddRange(sprzedaz.FindAll((sk) => { return (sk.iType == 1); }));
+							wybrane.AddRange(sprzedaz.FindAll((sk) => { return (sk.iType == 1); }));
 						if (skroty.GetFaktura)
-							wszystkie.AddRange(sprzedaz.FindAll((sk) => { return (sk.iType == 2); }));
+							wybrane.AddRange(sprzedaz.FindAll((sk) => { return (sk.iType == 2); }));
 						if (skroty.GetParAnul)
-							wszystkie.AddRange(sprzedaz.FindAll((sk) => { return (sk.iType == 3); }));
+							wybrane.AddRange(sprzedaz.FindAll((sk) => { return (sk.iType == 3); }));
 						if (skroty.GetFaAnul)
-							wszystkie.AddRange(sprzedaz.FindAll((sk) => { return (sk.iType == 4); }));
+							wybrane.AddRange(sprzedaz.FindAll((sk) => { return (sk.iType == 4); }));
 
 						// The per-type grouping from the concatenation is replaced by ordering on
 						// date. OrderBy is stable, so records with equal dates keep their type
 						// grouping.
-						wszystkie = wszystkie.OrderBy((sk) => { return sk.iDate; }).ToList();
+						wybrane = wybrane.OrderBy((sk) => { return sk.iDate; }).ToList();
 
 						StartCzekaj(false);
-						fmPokaz.SkrotyDokumentow(wszystkie);
+						fmPokaz.SkrotyDokumentow(wybrane);
 						StopCzekaj();
 					});
 					_watek.Start();
@@ -404,8 +404,8 @@ namespace MemViewer
 
 				// This takes the character just before the first '.' in the firmware version; a
 				// version with no character there names no type.
-				var length = fmPokaz.fwVerAtFiscal.IndexOf('.');
-				var version_codename = length > 0 ? fmPokaz.fwVerAtFiscal[length - 1] : ' ';
+				var dotIndex = fmPokaz.fwVerAtFiscal.IndexOf('.');
+				var version_codename = dotIndex > 0 ? fmPokaz.fwVerAtFiscal[dotIndex - 1] : ' ';
 				if (version_codename == '4')
 				{
 					KTime.setPrinterType("V2");
@@ -446,7 +446,7 @@ namespace MemViewer
 			rekordyJournal = new List<FMStructs.Journal.NFMJournal>();
 			rekordyKeyExtensions = new List<FMStructs.Extensions.NFMSpecialKeyExtension>();
 
-			byte[] bytecodeFile;
+			byte[] fileBytes;
 			int searchLength = 12;
 
 			bool fullParse = true;
@@ -459,16 +459,16 @@ namespace MemViewer
 					nazwaDrukarki = fileInfoLines[0];
 					czasZrzutu = fileInfoLines[1];
 					modelDrukarki = fileInfoLines[2];
-					var crc32 = fileInfoLines[3];
+					var storedCrc32 = fileInfoLines[3];
 
-					int _crc32;
-					if (!filesCRC32(out _crc32))
+					int calculatedCrc32;
+					if (!filesCRC32(out calculatedCrc32))
 						return false;
 
 					// The stored checksum is compared as uppercase hex text, so it must match the
 					// "X2" formatting. For int32 this gives at least two digits with no zero
 					// padding beyond that, e.g. 0x0000ABCD formats as "ABCD".
-					if (crc32 != _crc32.ToString("X2"))
+					if (storedCrc32 != calculatedCrc32.ToString("X2"))
 						return false;
 				}
 				else
@@ -485,11 +485,11 @@ namespace MemViewer
 				fullParse = true;
 				if (File.Exists(path + Memory.Daily.Filename))
 				{
-					bytecodeFile = File.ReadAllBytes(path + Memory.Daily.Filename);
+					fileBytes = File.ReadAllBytes(path + Memory.Daily.Filename);
 
-					if (bytecodeFile.Length < Memory.Daily.recordSize)
+					if (fileBytes.Length < Memory.Daily.recordSize)
 						fullParse = false;
-					else if (bytecodeFile[0] == 221 && bytecodeFile[0xFF] == 170 && bytecodeFile[0x1FF] == 85)
+					else if (fileBytes[0] == 221 && fileBytes[0xFF] == 170 && fileBytes[0x1FF] == 85)
 					{
 
 						rekordyDobowe.Clear();
@@ -499,11 +499,11 @@ namespace MemViewer
 						// offsets 0, 0xFF and 0x1FF do not match ends the list, and a file whose
 						// first record fails the check yields an empty list while still counting
 						// as parsed.
-						for (i = 0; (i + Memory.Daily.recordSize) <= bytecodeFile.Length; i += Memory.Daily.recordSize)
+						for (i = 0; (i + Memory.Daily.recordSize) <= fileBytes.Length; i += Memory.Daily.recordSize)
 						{
-							if (bytecodeFile[i] != 221 || bytecodeFile[i + 0xFF] != 170 || bytecodeFile[i + 0x1FF] != 85)
+							if (fileBytes[i] != 221 || fileBytes[i + 0xFF] != 170 || fileBytes[i + 0x1FF] != 85)
 								break;
-							rekordyDobowe.Add(FMStructs.FM.Deserialize<FMStructs.NFMDailyRecord>(bytecodeFile.SubArray(i, Memory.Daily.recordSize)));
+							rekordyDobowe.Add(FMStructs.FM.Deserialize<FMStructs.NFMDailyRecord>(fileBytes.SubArray(i, Memory.Daily.recordSize)));
 						}
 					}
 				}
@@ -517,11 +517,11 @@ namespace MemViewer
 				fullParse = true;
 				if (File.Exists(path + Memory.Event.Filename))
 				{
-					bytecodeFile = File.ReadAllBytes(path + Memory.Event.Filename);
+					fileBytes = File.ReadAllBytes(path + Memory.Event.Filename);
 
-					if (bytecodeFile.Length < Memory.Event.recordSize)
+					if (fileBytes.Length < Memory.Event.recordSize)
 						fullParse = false;
-					else if (bytecodeFile[0] != 0 && bytecodeFile[0] < 30)
+					else if (fileBytes[0] != 0 && fileBytes[0] < 30)
 					{
 						rekordyEventow.Clear();
 
@@ -531,19 +531,19 @@ namespace MemViewer
 						// holds a valid type, i is set one record before it, so the loop's
 						// increment lands on it. With recordSize 64 and a bad slot at 128, a valid
 						// slot at 256 sets i to 192, and the next pass reads 256.
-						for (i = 0; (i + Memory.Event.recordSize) <= bytecodeFile.Length; i += Memory.Event.recordSize)
+						for (i = 0; (i + Memory.Event.recordSize) <= fileBytes.Length; i += Memory.Event.recordSize)
 						{
-							if (bytecodeFile[i] != 0 && bytecodeFile[i] < 30)
-								rekordyEventow.Add(FMStructs.FM.Deserialize<FMStructs.Events.NFMEventRecord>(bytecodeFile.SubArray(i, Memory.Event.recordSize)));
+							if (fileBytes[i] != 0 && fileBytes[i] < 30)
+								rekordyEventow.Add(FMStructs.FM.Deserialize<FMStructs.Events.NFMEventRecord>(fileBytes.SubArray(i, Memory.Event.recordSize)));
 							else
 							{
 								bool pustyRekord = true;
 								for (var j = 1; j <= searchLength; j++)
 								{
 									var nastepne = i + (j * Memory.Event.recordSize);
-									if ((nastepne + Memory.Event.recordSize) > bytecodeFile.Length)
+									if ((nastepne + Memory.Event.recordSize) > fileBytes.Length)
 										break;
-									if (bytecodeFile[nastepne] != 0 && bytecodeFile[nastepne] < 30)
+									if (fileBytes[nastepne] != 0 && fileBytes[nastepne] < 30)
 									{
 										pustyRekord = false;
 										i = nastepne - Memory.Event.recordSize;
@@ -567,28 +567,28 @@ namespace MemViewer
 				fullParse = true;
 				if (File.Exists(path + Memory.Extension.Filename))
 				{
-					bytecodeFile = File.ReadAllBytes(path + Memory.Extension.Filename);
+					fileBytes = File.ReadAllBytes(path + Memory.Extension.Filename);
 
-					if (bytecodeFile.Length < Memory.Extension.recordSize)
+					if (fileBytes.Length < Memory.Extension.recordSize)
 						fullParse = false;
-					else if (bytecodeFile[0] != 0 && bytecodeFile[0] < 6)
+					else if (fileBytes[0] != 0 && fileBytes[0] < 6)
 					{
 						rekordyExtension.Clear();
 
 						int i;
-						for (i = 0; (i + Memory.Extension.recordSize) <= bytecodeFile.Length; i += Memory.Extension.recordSize)
+						for (i = 0; (i + Memory.Extension.recordSize) <= fileBytes.Length; i += Memory.Extension.recordSize)
 						{
-							if (bytecodeFile[i] != 0 && bytecodeFile[i] < 6)
-								rekordyExtension.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMExtension>(bytecodeFile.SubArray(i, Memory.Extension.recordSize)));
+							if (fileBytes[i] != 0 && fileBytes[i] < 6)
+								rekordyExtension.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMExtension>(fileBytes.SubArray(i, Memory.Extension.recordSize)));
 							else
 							{
 								bool pustyRekord = true;
 								for (var j = 1; j <= searchLength; j++)
 								{
 									var nastepne = i + (j * Memory.Extension.recordSize);
-									if ((nastepne + Memory.Extension.recordSize) > bytecodeFile.Length)
+									if ((nastepne + Memory.Extension.recordSize) > fileBytes.Length)
 										break;
-									if (bytecodeFile[nastepne] != 0 && bytecodeFile[nastepne] < 6)
+									if (fileBytes[nastepne] != 0 && fileBytes[nastepne] < 6)
 									{
 										pustyRekord = false;
 										i = nastepne - Memory.Extension.recordSize;
@@ -668,26 +668,26 @@ namespace MemViewer
 				fullParse = true;
 				if (File.Exists(path + Memory.Journal.Filename))
 				{
-					bytecodeFile = File.ReadAllBytes(path + Memory.Journal.Filename);
+					fileBytes = File.ReadAllBytes(path + Memory.Journal.Filename);
 
-					if (bytecodeFile.Length < Memory.Journal.recordSize)
+					if (fileBytes.Length < Memory.Journal.recordSize)
 						fullParse = false;
-					else if (bytecodeFile[0] != 0 && bytecodeFile[0] < 7)
+					else if (fileBytes[0] != 0 && fileBytes[0] < 7)
 					{
 						rekordyJournal.Clear();
-						for (var i = 0; (i + Memory.Journal.recordSize) <= bytecodeFile.Length; i += Memory.Journal.recordSize)
+						for (var i = 0; (i + Memory.Journal.recordSize) <= fileBytes.Length; i += Memory.Journal.recordSize)
 						{
-							if (bytecodeFile[i] != 0 && bytecodeFile[i] < 7)
-								rekordyJournal.Add(FMStructs.FM.Deserialize<FMStructs.Journal.NFMJournal>(bytecodeFile.SubArray(i, Memory.Journal.recordSize)));
+							if (fileBytes[i] != 0 && fileBytes[i] < 7)
+								rekordyJournal.Add(FMStructs.FM.Deserialize<FMStructs.Journal.NFMJournal>(fileBytes.SubArray(i, Memory.Journal.recordSize)));
 							else
 							{
 								bool pustyRekord = true;
 								for (var j = 1; j <= searchLength; j++)
 								{
 									var nastepne = i + (j * Memory.Journal.recordSize);
-									if ((nastepne + Memory.Journal.recordSize) > bytecodeFile.Length)
+									if ((nastepne + Memory.Journal.recordSize) > fileBytes.Length)
 										break;
-									if (bytecodeFile[nastepne] != 0 && bytecodeFile[nastepne] < 7)
+									if (fileBytes[nastepne] != 0 && fileBytes[nastepne] < 7)
 									{
 										pustyRekord = false;
 										i = nastepne - Memory.Journal.recordSize;
@@ -709,28 +709,28 @@ namespace MemViewer
 				fullParse = true;
 				if (File.Exists(path + Memory.KeyExtension.Filename))
 				{
-					bytecodeFile = File.ReadAllBytes(path + Memory.KeyExtension.Filename);
+					fileBytes = File.ReadAllBytes(path + Memory.KeyExtension.Filename);
 
-					if (bytecodeFile.Length < Memory.KeyExtension.recordSize)
+					if (fileBytes.Length < Memory.KeyExtension.recordSize)
 						fullParse = false;
-					else if (bytecodeFile[0] != 0 && bytecodeFile[0] < 3)
+					else if (fileBytes[0] != 0 && fileBytes[0] < 3)
 					{
 						rekordyKeyExtensions.Clear();
 
 						int i;
-						for (i = 0; (i + Memory.KeyExtension.recordSize) <= bytecodeFile.Length; i += Memory.KeyExtension.recordSize)
+						for (i = 0; (i + Memory.KeyExtension.recordSize) <= fileBytes.Length; i += Memory.KeyExtension.recordSize)
 						{
-							if (bytecodeFile[i] != 0 && bytecodeFile[i] < 3)
-								rekordyKeyExtensions.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMSpecialKeyExtension>(bytecodeFile.SubArray(i, Memory.KeyExtension.recordSize)));
+							if (fileBytes[i] != 0 && fileBytes[i] < 3)
+								rekordyKeyExtensions.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMSpecialKeyExtension>(fileBytes.SubArray(i, Memory.KeyExtension.recordSize)));
 							else
 							{
 								bool pustyRekord = true;
 								for (var j = 1; j <= searchLength; j++)
 								{
 									var nastepne = i + (j * Memory.KeyExtension.recordSize);
-									if ((nastepne + Memory.KeyExtension.recordSize) > bytecodeFile.Length)
+									if ((nastepne + Memory.KeyExtension.recordSize) > fileBytes.Length)
 										break;
-									if (bytecodeFile[nastepne] != 0 && bytecodeFile[nastepne] < 3)
+									if (fileBytes[nastepne] != 0 && fileBytes[nastepne] < 3)
 									{
 										pustyRekord = false;
 										i = nastepne - Memory.KeyExtension.recordSize;
@@ -789,34 +789,34 @@ namespace MemViewer
 		bool ParseKeyExtensions() {
 			rekordyKeyExtensions = new List<FMStructs.Extensions.NFMSpecialKeyExtension>();
 
-			byte[] bytecodeFile;
+			byte[] fileBytes;
 			var path = fiskalDirPath;
 			int searchLength = 12;
 
 			if (File.Exists(path + Memory.KeyExtension.Filename))
 			{
-				bytecodeFile = File.ReadAllBytes(path + Memory.KeyExtension.Filename);
+				fileBytes = File.ReadAllBytes(path + Memory.KeyExtension.Filename);
 
-				if (bytecodeFile.Length < Memory.KeyExtension.recordSize)
+				if (fileBytes.Length < Memory.KeyExtension.recordSize)
 					return false;
-				else if (bytecodeFile[0] != 0 && bytecodeFile[0] < 3)
+				else if (fileBytes[0] != 0 && fileBytes[0] < 3)
 				{
 					rekordyKeyExtensions.Clear();
 
 					int i;
-					for (i = 0; (i + Memory.KeyExtension.recordSize) <= bytecodeFile.Length; i += Memory.KeyExtension.recordSize)
+					for (i = 0; (i + Memory.KeyExtension.recordSize) <= fileBytes.Length; i += Memory.KeyExtension.recordSize)
 					{
-						if (bytecodeFile[i] != 0 && bytecodeFile[i] < 3)
-							rekordyKeyExtensions.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMSpecialKeyExtension>(bytecodeFile.SubArray(i, Memory.KeyExtension.recordSize)));
+						if (fileBytes[i] != 0 && fileBytes[i] < 3)
+							rekordyKeyExtensions.Add(FMStructs.FM.Deserialize<FMStructs.Extensions.NFMSpecialKeyExtension>(fileBytes.SubArray(i, Memory.KeyExtension.recordSize)));
 						else
 						{
 							bool pustyRekord = true;
 							for (var j = 1; j <= searchLength; j++)
 							{
 								var nastepne = i + (j * Memory.KeyExtension.recordSize);
-								if ((nastepne + Memory.KeyExtension.recordSize) > bytecodeFile.Length)
+								if ((nastepne + Memory.KeyExtension.recordSize) > fileBytes.Length)
 									break;
-								if (bytecodeFile[nastepne] != 0 && bytecodeFile[nastepne] < 3)
+								if (fileBytes[nastepne] != 0 && fileBytes[nastepne] < 3)
 								{
 									pustyRekord = false;
 									i = nastepne - Memory.KeyExtension.recordSize;
