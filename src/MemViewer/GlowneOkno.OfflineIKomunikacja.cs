@@ -905,7 +905,7 @@ namespace MemViewer
             // Closing the port from the UI thread breaks off the read loop that is running, which
             // then ends with a failure result.
             ForceDisconnect();
-            btnDisconnect();
+            Rozlacz();
         }
 
         private void ForceDisconnect()

@@ -118,15 +118,15 @@ namespace MemViewer
 
         private void btnDisconnect_Click(object sender, EventArgs e)
         {
-            btnDisconnect();
+            Rozlacz();
         }
 
         private void btnDisconnectTCP_Click(object sender, EventArgs e)
         {
-            btnDisconnect();
+            Rozlacz();
         }
 
-        private void btnDisconnect()
+        private void Rozlacz()
         {
             Protocol.Disconnect(Upos.Protocol.Interface.MODE_PRIM);
             Step = ConnectionStep.NotConnected;

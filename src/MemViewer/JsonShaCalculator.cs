@@ -192,8 +192,7 @@ namespace MemViewer
             jsonJwsH = new JObject();
 
             // Property order here fixes the encoded header, and with it the hash.
-            JArray x5CArr = new JArray(x5c);
-            jsonJwsH.Add("x5c", x5CArr);
+            jsonJwsH.Add("x5c", new JArray(x5c));
             jsonJwsH.Add("alg", "RS256");
             jsonJwsH.Add("jpkmetadata", jpkmetadata_b);
             jsonJwsH.Add("eParagon.mf.gov.pl", eParagonMF);
@@ -379,8 +378,7 @@ namespace MemViewer
         {
             // With no JWS prepared, this hashes the single character ".".
             string data = jws_h + "." + jws_b;
-            byte[] convertedEncoding = Encoding.GetEncoding("CP852").GetBytes(data);
-            return ComputeSHA256(convertedEncoding);
+            return ComputeSHA256(Encoding.GetEncoding("CP852").GetBytes(data));
         }
 
         /// <summary>

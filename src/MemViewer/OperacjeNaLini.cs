@@ -190,11 +190,11 @@ namespace MemViewer
                 return base64Encoded;
             }
         }
-        public static string GetBinaryString(byte[] array, int index, int offset)
+        public static string GetBinaryString(byte[] array, int index, int length)
         {
             String rc = "";
 
-            array = array.SubArray(index, offset);
+            array = array.SubArray(index, length);
 
             for (int j = 0; j < array.Length; j++)
             {
@@ -486,11 +486,11 @@ namespace MemViewer
         {
             if (bold)
             {
-                var outFonr = output.Font;
-                var fontSOwn = new Font(outFonr.FontFamily, fontSize);
-                output.SelectionFont = new Font(fontSOwn, FontStyle.Bold);
+                var outFont = output.Font;
+                var sizedFont = new Font(outFont.FontFamily, fontSize);
+                output.SelectionFont = new Font(sizedFont, FontStyle.Bold);
                 output.AppendText(linia + Environment.NewLine);
-                output.SelectionFont = new Font(outFonr, FontStyle.Regular);
+                output.SelectionFont = new Font(outFont, FontStyle.Regular);
             }
             else
             {
@@ -779,9 +779,7 @@ namespace MemViewer
                 // follow the centre.
                 int odleglosc = _maxDlLn - left.Length - center.Length - right.Length;
                 int extra = odleglosc % 2;
-                string l = left + new string(' ', (odleglosc / 2) + extra) + center + new string(' ', odleglosc / 2) + right;
-
-                Line(l);
+                Line(left + new string(' ', (odleglosc / 2) + extra) + center + new string(' ', odleglosc / 2) + right);
             }
             else
             {

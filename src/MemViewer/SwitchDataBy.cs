@@ -520,10 +520,10 @@ namespace MemViewer
                 }
                 // A null searchNip is recorded once here so that the later comparisons never
                 // compare against null.
-                bool ChybaNull = false;
+                bool searchNipNull = false;
                 if(searchNip == null)
                 {
-                    ChybaNull = true;
+                    searchNipNull = true;
                 }
                 foreach (var day in source)
                 {
@@ -531,7 +531,7 @@ namespace MemViewer
                     {
                         if(day.paragon.NIP != null)
                         {
-                            if (ChybaNull == true) // jak parametr był nullem to wyświetlamy
+                            if (searchNipNull == true) // jak parametr był nullem to wyświetlamy
                             {
                                 tempContent.Add(day);
                             }
@@ -547,7 +547,7 @@ namespace MemViewer
                     {
                         if (day.paragAnul.NIP != null)
                         {
-                            if (ChybaNull == true) // jak parametr był nullem to wyświetlamy
+                            if (searchNipNull == true) // jak parametr był nullem to wyświetlamy
                             {
                                 tempContent.Add(day);
                             }
@@ -562,7 +562,7 @@ namespace MemViewer
                         {
                             if (day.faktura.nabywca.NIP != null)
                             {
-                                if (ChybaNull == true) // jak parametr był nullem to wyświetlamy
+                                if (searchNipNull == true) // jak parametr był nullem to wyświetlamy
                                 {
                                     tempContent.Add(day);
                                 }
@@ -578,7 +578,7 @@ namespace MemViewer
                         if (day.faAnul.nabywca != null)
                             if (day.faAnul.nabywca.NIP != null)
                             {
-                                if (ChybaNull == true) // jak parametr był nullem to wyświetlamy
+                                if (searchNipNull == true) // jak parametr był nullem to wyświetlamy
                                 {
                                     tempContent.Add(day);
                                 }
