@@ -175,7 +175,7 @@ namespace MemViewer
             _CzekajV2.Show();
             CzekajV2Reposition();
             _CzekajV2.Hide();
-            ParentForm = this;
+            wlascicielKomunikatow = this;
 
             InitRS();
             SetPobierzButton();

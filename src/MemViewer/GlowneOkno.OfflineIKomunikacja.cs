@@ -921,11 +921,11 @@ namespace MemViewer
             {
                 this.Invoke(new MethodInvoker(() =>
                 {
-                    MessageBox.Show(ParentForm, text);
+                    MessageBox.Show(wlascicielKomunikatow, text);
                 }));
                 return;
             }
-            MessageBox.Show(ParentForm, text);
+            MessageBox.Show(wlascicielKomunikatow, text);
         }
 
         public DialogResult UIThredMsgYesNo(string text, string tittle)
@@ -936,11 +936,11 @@ namespace MemViewer
             {
                 this.Invoke(new MethodInvoker(() =>
                 {
-                    result = MessageBox.Show(ParentForm, text, tittle, MessageBoxButtons.YesNo);
+                    result = MessageBox.Show(wlascicielKomunikatow, text, tittle, MessageBoxButtons.YesNo);
                 }));
             }
             else
-                result = MessageBox.Show(ParentForm, text, tittle, MessageBoxButtons.YesNo);
+                result = MessageBox.Show(wlascicielKomunikatow, text, tittle, MessageBoxButtons.YesNo);
             return result;
         }
 
@@ -959,7 +959,7 @@ namespace MemViewer
             if (!result)
             {
                 if (errorMsg != "")
-                    MessageBox.Show(ParentForm, errorMsg);
+                    MessageBox.Show(wlascicielKomunikatow, errorMsg);
             }
             return result;
         }

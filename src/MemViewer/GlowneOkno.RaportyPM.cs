@@ -431,11 +431,11 @@ namespace MemViewer
             {
                 if (!printNewEJ(CurrentJpkID))
                 {
-                    MessageBox.Show(ParentForm, "Błąd wydruku");
+                    MessageBox.Show(wlascicielKomunikatow, "Błąd wydruku");
                 }
             }
             else
-                MessageBox.Show(ParentForm, "Nie wybrano żadnych dokumentów");
+                MessageBox.Show(wlascicielKomunikatow, "Nie wybrano żadnych dokumentów");
         }
 
         private void Wydruk_Range()

@@ -233,7 +233,7 @@ namespace MemViewer
                 {
                     if (jpkidDialog.JPKID <= 0)
                     {
-                        MessageBox.Show(ParentForm, "Błędny Numer JPKID");
+                        MessageBox.Show(wlascicielKomunikatow, "Błędny Numer JPKID");
                         return;
                     }
 

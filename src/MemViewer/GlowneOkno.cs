@@ -68,7 +68,7 @@ namespace MemViewer
         /// </summary>
         int checkPrint;
 
-        IWin32Window ParentForm;
+        IWin32Window wlascicielKomunikatow;
         /// <summary>
         /// Obiekt do zatwierdzania nadanych ID utrzymany z okna przy wykonywaniu wydruków.
         /// </summary>
