@@ -1,6 +1,6 @@
 // Stand-in for RichTextBoxPrintCtrl.PrintCtrl, an outside RichTextBox that prints a range of its
 // text. The original sends Win32 messages, which Mono lacks; this one draws the range's lines
-// with e.Graphics inside the page margins. Only Print is called by MemViewer.
+// with e.Graphics, in points, inside the page margins. Only Print is called by MemViewer.
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -17,7 +17,11 @@ namespace RichTextBoxPrintCtrl
         public int Print(int charFrom, int charTo, PrintPageEventArgs e)
         {
             string text = Text.Substring(0, Math.Min(charTo, Text.Length));
-            RectangleF area = e.MarginBounds;
+            // The margins come in hundredths of an inch; the page is drawn in points, a unit that a
+            // printer's Graphics honours on Mono as on Windows.
+            e.Graphics.PageUnit = GraphicsUnit.Point;
+            Rectangle margins = e.MarginBounds;
+            RectangleF area = new RectangleF(margins.X * 0.72f, margins.Y * 0.72f, margins.Width * 0.72f, margins.Height * 0.72f);
             float lineHeight = Font.GetHeight(e.Graphics);
             float y = area.Top;
             int pos = charFrom;
